@@ -744,7 +744,7 @@ public class StagingSun : StagingBase
             Data data = mDataList[mState];
             switch (data.mActionType)
             {
-            case StagingSun.eActionType.Wait: this.ActionFall(); break;
+            case StagingSun.eActionType.Wait: this.ActionWait(); break;
             case StagingSun.eActionType.Fall: this.ActionFall(); break;
             case StagingSun.eActionType.Roll: this.ActionRoll(); break;
             }

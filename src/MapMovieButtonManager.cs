@@ -102,12 +102,12 @@ public class MapMovieButtonManager : MonoBehaviour {
 
 	IEnumerator _MovieInit() {
 
-		bool isWait = false;
+		bool isWait = true;
 
 		MovieReward.GetMovieRewardData(
 			(string json) => {
 
-				isWait = true;
+				isWait = false;
 			}
 		);
 

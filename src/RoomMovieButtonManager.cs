@@ -97,12 +97,12 @@ public class RoomMovieButtonManager : MonoBehaviour
 	IEnumerator _MovieInit()
 	{
 
-        // isWait starts false, so the loop below never yields and the limit check reads whatever
-        // room_movie_data holds when the request is made.
-        bool isWait = false;
+        // isWait stays true until the server answers, so the limit check reads the answered
+        // room_movie_data.
+        bool isWait = true;
 		RoomMovieReward.GetRoomMovieRewardData((string json) =>
 		{
-			isWait = true;
+			isWait = false;
 		});
 
 		while(isWait)

@@ -11,7 +11,7 @@ public class UnitDispatch : UnitBaseSimple
 
     private float nockBackTargetX = 0.0f;
 
-    public static UnitDispatch CreateObjectInit(Vector2 _v, Transform _parent, UnitData _data, bool _isReverse)
+    public static UnitDispatch CreateObjectInit(Vector2 _v, Transform _parent, UnitData _data, bool _isReverse = true)
     {
         // References are copied from the UnitBaseSimple before that component is destroyed, so
         // only the UnitDispatch component keeps them.

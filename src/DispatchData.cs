@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Dispatch master data, keyed by dispatch id (GlobalData.dispatchResultId names the dispatch that
+/// just came back).
+/// </summary>
+public class DispatchData : IMasterData {
+	public const string FILE_NAME = "Dispatch";
+
+	/// <summary>
+	/// One reward of a dispatch: item_type is the server's item type (see ItemData).
+	/// </summary>
+	public struct Reward {
+		public int      item_type;
+		public int      amount;
+	}
+
+	public class Data {
+		public int      id;
+		public string   name;
+		/// <summary>Difficulty, 1 (easy) upward.</summary>
+		public int      difficulty;
+		public List<Reward> rewards;
+	}
+
+	private static DispatchData sInstance;
+	private Dictionary<int, Data> mList;
+
+	public DispatchData() {}
+
+	public static DispatchData GetInstance() {
+		if(null == sInstance) {
+			sInstance = new DispatchData();
+			sInstance.mList = new Dictionary<int, Data>();
+		}
+		return sInstance;
+	}
+
+	/**
+		 取得 (無い場合は null)
+	**/
+	public static Data GetData(int dispatchId) {
+		Data data;
+		GetInstance().mList.TryGetValue(dispatchId, out data);
+		return data;
+	}
+
+	public void LoadFromJSON(string iJsonString) {
+		Parse(iJsonString);
+
+		byte[] data = System.Text.Encoding.UTF8.GetBytes(iJsonString);
+		AssetManager.SaveLocalMasterData(data, FILE_NAME);
+	}
+
+	public void LoadLocalData() {
+		Parse(AssetManager.LoadLocalMasterData(FILE_NAME));
+	}
+
+	private static void Parse(string iJsonString) {
+		Dictionary<int, Data> list = GetInstance().mList;
+		list.Clear();
+		JSONObject jsonObject = new JSONObject(iJsonString);
+		int datacount = jsonObject.Count();
+		for (int i = 0; i < datacount; i++) {
+			JSONObject j = jsonObject[i];
+			Data dispatch = new Data();
+			dispatch.id			= j.GetFieldAsInt("id");
+			dispatch.name		= j.GetField("name").ToString().Replace("\"", string.Empty);
+			dispatch.difficulty	= j.GetFieldAsInt("difficulty");
+			dispatch.rewards	= new List<Reward>();
+			JSONObject rewards = j.GetField("rewards");
+			for (int k = 0; k < rewards.Count(); k++) {
+				Reward reward = new Reward();
+				reward.item_type	= rewards[k].GetFieldAsInt("item_type");
+				reward.amount		= rewards[k].GetFieldAsInt("amount");
+				dispatch.rewards.Add(reward);
+			}
+			list[dispatch.id] = dispatch;
+		}
+	}
+
+	public string GetName() { return FILE_NAME; }
+
+	public void Delete() {
+		if (mList != null) {
+			mList.Clear();
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// ボーナス獲得ダイアログ(初回クリア報酬など)。閉じるとマップへ戻る。
+/// </summary>
+public class ModalBonusGet : ModalBase
+{
+	public enum Kind
+	{
+		FirstClear,
+	}
+
+	public Text itemName;
+
+	public Text amount;
+
+	public Image icon;
+
+	/// <summary>
+	/// Shows the item by its name from ItemData, whose category is the kind plus one except for
+	/// gacha tickets (their kind is the server value), e.g. StoreCoin 5 shows the category-2 name
+	/// and "x5". FirstClear is the only kind, so kind does not change what is shown.
+	/// </summary>
+	public static ModalBonusGet Open(Kind kind, ItemData.Kind itemKind, int value)
+	{
+		ModalBonusGet modal = Open<ModalBonusGet>("ModalBonusGet");
+		int category = ItemData.IsGachaTicket((int)itemKind) ? (int)itemKind : (int)itemKind + 1;
+		modal.itemName.text = ItemData.GetNameByCategory(category);
+		modal.icon.sprite = SpriteManager.GetSprite(SpriteManager.Atlas.Item, "item_" + category);
+		modal.amount.text = "x" + value.ToString("#,0");
+		modal.closeSe = SoundManager.SE.BUTTON_OK;
+		return modal;
+	}
+
+	/// <summary>
+	/// The bonus is shown in place of the battle result, so closing it goes on to the map as the
+	/// result would have.
+	/// </summary>
+	public override void Close()
+	{
+		if (closeAnimationNow)
+		{
+			return;
+		}
+		base.Close();
+		SingletonMonoBehaviour<SceneTransition>.Instance.LoadLevel("Map");
+	}
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// プレゼントボックス。
+/// </summary>
+public class ModalPresentBox : ModalBase
+{
+	/// <summary>
+	/// One present, as listed by IModalPresentBoxConnection's callbacks.
+	/// </summary>
+	public class PresentInfo
+	{
+	}
+}
