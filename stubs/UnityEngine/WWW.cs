@@ -7,7 +7,8 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Starts at construction: a POST of the form (a GET without one). isDone when the answer has arrived; then text
-	/// is its body and error is null, or the status ("404 Not Found") / failure message.
+	/// is its body and error is null, or the status ("404 Not Found") / failure message. The first check waits for the
+	/// answer (up to 10 s), so a request is answered by the next frame however fast frames run.
 	/// </summary>
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
@@ -30,7 +31,7 @@ namespace UnityEngine
 		public string url { get; }
 
 		public bool isDone {
-			get { return task.IsCompleted; }
+			get { task.Wait(TimeSpan.FromSeconds(10)); return task.IsCompleted; }
 		}
 
 		public string text {
