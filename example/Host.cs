@@ -77,13 +77,15 @@ public static class Host
 		return "spawned " + PathOf(go);
 	}
 
-	/// <summary>call Type.Method args (static; GlobalData members on GlobalData.Get()) or PATH/Component.Method args.</summary>
+	/// <summary>call Type.Method args (static; GlobalData members on GlobalData.Get(), other instance methods on
+	/// the type's GetInstance()) or PATH/Component.Method args.</summary>
 	private static string Call(string expr, List<string> args)
 	{
 		int dot = expr.LastIndexOf('.');
 		if (dot < 0) throw new HostError("expected Type.Method or PATH/Component.Method");
 		string name = expr.Substring(dot + 1);
 		object target = Target(expr.Substring(0, dot), out Type type);
+		if (target == null && !type.GetMethods(ANY).Any(m => m.Name == name && m.IsStatic)) target = Instance(type);
 		foreach (MethodInfo m in type.GetMethods(ANY).Where(m => m.Name == name && !m.ContainsGenericParameters && (target != null || m.IsStatic))) {
 			object[] values = Arguments(m.GetParameters(), args);
 			if (values == null) continue;
@@ -93,8 +95,15 @@ public static class Host
 		throw new HostError("no method " + type.Name + "." + name + " taking " + args.Count + " argument(s) like these");
 	}
 
+	/// <summary>The values for ps from args, or null when they do not fit; a last params object[] takes the
+	/// remaining words as text.</summary>
 	private static object[] Arguments(ParameterInfo[] ps, List<string> args)
 	{
+		int last = ps.Length - 1;
+		if (last >= 0 && ps[last].ParameterType == typeof(object[]) && ps[last].IsDefined(typeof(ParamArrayAttribute)) && args.Count >= last) {
+			object[] head = Arguments(ps.Take(last).ToArray(), args.Take(last).ToList());
+			return head?.Append(args.Skip(last).Cast<object>().ToArray()).ToArray();
+		}
 		if (args.Count > ps.Length || args.Count < ps.Count(p => !p.IsOptional)) return null;
 		object[] values = new object[ps.Length];
 		for (int i = 0; i < ps.Length; i++) {
@@ -136,6 +145,7 @@ public static class Host
 		object current = GetPart(target, type, chain[i]);
 		if (i < chain.Length - 1) {
 			current = Assign(current, current.GetType(), chain, i + 1, text);
+			if (!current.GetType().IsValueType) return target;	// changed in place
 		} else if (current is HackProof) {
 			MethodInfo set = current.GetType().GetMethod("Set");
 			set.Invoke(current, Arguments(set.GetParameters(), new List<string> { text }));
@@ -196,6 +206,8 @@ public static class Host
 	private static object Instance(Type t)
 	{
 		if (t == typeof(GlobalData)) return GlobalData.Get();
+		MethodInfo getInstance = t.GetMethod("GetInstance", BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes);
+		if (getInstance != null) return getInstance.Invoke(null, null);
 		throw new HostError(t.Name + " members need an object: use PATH/" + t.Name);
 	}
 
@@ -270,8 +282,9 @@ public static class Host
 
 	// ---- values ----
 
-	/// <summary>text as a value of type t: null, a number, bool, enum (name or number), string, Vector2 "x,y", or
-	/// a scene path given as that GameObject, its transform or the component t asks for.</summary>
+	/// <summary>text as a value of type t: null, a number, bool, enum (name or number), string, Vector2 "x,y", a
+	/// scene path given as that GameObject, its transform or the component t asks for, a Sprite by its Resources
+	/// path, or a new object from its constructor's arguments "a,b" (a UnitData "unitId,kind").</summary>
 	private static object Parse(string text, Type t)
 	{
 		if (text == "null" && !t.IsValueType) return null;
@@ -283,10 +296,14 @@ public static class Host
 			return Vec(xy[0], xy[1]);
 		}
 		if (t == typeof(GameObject)) return FindObject(text);
+		if (t == typeof(JSONObject)) return new JSONObject(text);
 		if (typeof(Component).IsAssignableFrom(t)) {
 			Component c = FindObject(text).GetComponent(t);
 			return c != null ? c : throw new HostError(text + " has no " + t.Name);
 		}
+		if (t == typeof(Sprite)) return Resources.Load<Sprite>(text);
+		ConstructorInfo ctor = t.GetConstructors().FirstOrDefault(c => c.GetParameters().Length == text.Split(',').Length);
+		if (ctor != null) return ctor.Invoke(Arguments(ctor.GetParameters(), text.Split(',').ToList()));
 		throw new HostError("cannot give " + t.Name + " from text");
 	}
 
@@ -330,14 +347,18 @@ public static class Host
 		return f.Name.StartsWith("<") ? f.Name.Substring(1, f.Name.IndexOf('>') - 1) : f.Name;
 	}
 
-	/// <summary>Words split at spaces; "double quotes" keep spaces.</summary>
+	/// <summary>Words split at spaces; "double quotes" keep spaces; \ takes the next character as it is (\" for a quote).</summary>
 	private static List<string> Split(string line)
 	{
 		List<string> words = new List<string>();
 		StringBuilder word = null;
-		bool quoted = false;
+		bool quoted = false, escaped = false;
 		foreach (char ch in line.Trim()) {
-			if (ch == '"') {
+			if (escaped || ch == '\\') {
+				if (escaped) word.Append(ch);
+				else word = word ?? new StringBuilder();
+				escaped = !escaped;
+			} else if (ch == '"') {
 				quoted = !quoted;
 				word = word ?? new StringBuilder();
 			} else if (char.IsWhiteSpace(ch) && !quoted) {

@@ -26,6 +26,21 @@ public static class Scenes
 			go.AddComponent<CoinEffect>();
 			return go;
 		});
+		// The bomb cut-in effect, without the optional sprite loader (F6Effect checks it for null).
+		Engine.RegisterPrefab("Prefabs/Battle/F6Effect", () => {
+			GameObject go = new GameObject("F6Effect");
+			go.AddComponent<Image>();
+			go.AddComponent<F6Effect>();
+			return go;
+		});
+		// The battle's dialogs as their prefabs hold them: the lose dialog's buttons are Buttons and its continue
+		// text waits for a watched video; the result's video button, event points and shadows start hidden.
+		Engine.RegisterPrefab("Prefabs/Modal/ModalBattleLose", () => Modal<ModalBattleLose>(m => {
+			Array.ForEach(new[] { m.storeCoinBtn, m.movieBtn, m.continueBtn, m.noBtn }, b => b.AddComponent<Button>());
+			m.continueText.SetActive(false);
+		}));
+		Engine.RegisterPrefab("Prefabs/Modal/ModalBattleResult", () => Modal<ModalBattleResult>(m => Hide(m.ButtonAdView.gameObject,
+			m.eventPoint.gameObject, m.eventPointLabel, m.image_shadow_ally_.gameObject, m.image_shadow_enemy_.gameObject)));
 	}
 
 	/// <summary>The game's start: the TitleSceneManager loads the master data and makes GameStrings.</summary>
@@ -36,8 +51,8 @@ public static class Scenes
 		canvas.SetActive(true);
 	}
 
-	/// <summary>The battle: its main object (GlobalData.gameMain), the unit manager (GlobalData.uManager), the
-	/// row of sortie cells, the progress alert, the end effect and the auto mode.</summary>
+	/// <summary>The battle: its main object (GlobalData.gameMain), the unit manager (GlobalData.uManager) with the
+	/// enemy home, the row of sortie cells, the progress alert, the end effect and the auto mode.</summary>
 	private static void Battle()
 	{
 		GameObject canvas = Canvas();
@@ -47,11 +62,14 @@ public static class Scenes
 		UnitManager unitManager = Add<UnitManager>("UnitManager", root);
 		unitManager.allyParent = Node("Units", root, 0f, 0f, 1136f, 640f).transform;
 		unitManager.homeObjectEnemy = Add<UnitBase>("HomeEnemy", root, 980f, 200f, 300f, 300f);
+		unitManager.homeObjectEnemy.unitData = GlobalData.Get().GetUnitData(0, UnitBaseData.KIND_OBJECT_ENEMY);
 		unitManager.textSortieLimit = Add<Text>("TextSortieLimit", root, 568f, 400f).gameObject;
+		unitManager.textSortieLimit.AddComponent<LocalTextSetting>().ID = TextID.BATTLE_TEXTSORTIELIMIT;
 		unitManager.textSortieLimit.SetActive(false);
 
 		AutoModeManager autoMode = Add<AutoModeManager>("AutoModeManager", root, 1060f, 600f);
 		autoMode.textAutoMode = Add<Text>("TextAutoMode", root, 568f, 400f).gameObject;
+		autoMode.textAutoMode.AddComponent<LocalTextSetting>().ID = TextID.BATTLE_TEXTAUTOMODE;
 		autoMode.textAutoMode.SetActive(false);
 
 		Transform cells = Node("SortieCells", root, 0f, 0f, 1136f, 120f).transform;
@@ -61,7 +79,9 @@ public static class Scenes
 			Engine.FillReferences(cell);
 		}
 
-		Engine.FillReferences(Add<BattleProgressAlert>("BattleProgressAlert", root, 568f, 320f, 1136f, 640f));
+		BattleProgressAlert alert = Add<BattleProgressAlert>("BattleProgressAlert", root, 568f, 320f, 1136f, 640f);
+		Engine.FillReferences(alert);
+		alert.transform.Find("list_images_").GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
 
 		GameEndEffect endEffect = Add<GameEndEffect>("GameEndEffect", root, 568f, 320f, 1136f, 640f);
 		Engine.FillReferences(endEffect);
@@ -106,20 +126,23 @@ public static class Scenes
 		canvas.SetActive(true);
 	}
 
-	/// <summary>The map's movie button, made by MapMovieButtonManager.Create as the map does.</summary>
+	/// <summary>The map's movie button (hidden until a walker reveals it, with its appear animation), made by
+	/// MapMovieButtonManager.Create as the map does.</summary>
 	private static void Map()
 	{
 		GameObject canvas = Canvas();
 		Transform parent = Node("UnitParent", canvas.transform, 0f, 0f, 1136f, 640f).transform;
 		GameObject movieButton = MovieButton(canvas.transform, 600f, 450f);
-		movieButton.AddComponent<Animation>();
+		Animation anim = movieButton.AddComponent<Animation>();
+		anim.clip = anim.GetClip("MovieButton");
 		movieButton.AddComponent<Button>();
+		movieButton.SetActive(false);
 		canvas.SetActive(true);
 		MapMovieButtonManager.Create(parent, movieButton);
 	}
 
 	/// <summary>The room: RoomSceneManager with its series view, UI (pocket money, rare oden, mother, camera,
-	/// movie button) and camera fade.</summary>
+	/// movie button, hidden until RoomMovieButtonManager shows it) and camera fade.</summary>
 	private static void Room()
 	{
 		GameObject canvas = Canvas();
@@ -143,6 +166,7 @@ public static class Scenes
 		Engine.FillReferences(manager.mGiftRareOden);
 		manager.mGiftRareOden.mNeedText.gameObject.SetActive(false);
 		manager.mMovieButtonObj = MovieButton(ui, 300f, 250f);
+		manager.mMovieButtonObj.SetActive(false);
 		manager.mCameraFade = Add<Image>("CameraFade", root, 568f, 320f, 1136f, 640f).GetComponent<CanvasRenderer>();
 
 		FadeCanvas();
@@ -196,6 +220,19 @@ public static class Scenes
 		GameObject go = Node(name, parent, x, y, w, h);
 		if (!typeof(Graphic).IsAssignableFrom(typeof(T))) go.AddComponent<Image>();
 		return go.AddComponent<T>();
+	}
+
+	/// <summary>A dialog prefab: a root with an Image and T, its references filled as a blank prefab's, then set up.</summary>
+	private static GameObject Modal<T>(Action<T> setup) where T : MonoBehaviour
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		go.SetActive(false);
+		go.AddComponent<Image>();
+		T modal = go.AddComponent<T>();
+		Engine.FillReferences(modal);
+		setup(modal);
+		go.SetActive(true);
+		return go;
 	}
 
 	private static void Hide(params GameObject[] objects)

@@ -44,9 +44,9 @@ public class BattleMain : MonoBehaviour
     }
 
     /// <summary>
-    /// Resumes a lost battle with our home at full HP. A paid continue also keeps the AP level
-    /// and fills AP and the NEET gun; a video continue drops the AP level back to its start and
-    /// leaves AP and the gun as they were. The enemy keeps its state.
+    /// Resumes a lost battle with our home at full HP, the AP level kept. A paid continue also
+    /// fills AP and the NEET gun; a video continue leaves them as they were. The enemy keeps its
+    /// state.
     /// </summary>
     public void Continue(bool paid)
     {

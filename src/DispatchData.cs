@@ -37,11 +37,14 @@ public class DispatchData : IMasterData {
 	}
 
 	/**
-		 取得 (無い場合は null)
+		 取得。An id missing from the master data gives an empty Data (no name, no rewards), as
+		 UnitData does for a missing unit: the result scene shows whatever it gets.
 	**/
 	public static Data GetData(int dispatchId) {
 		Data data;
-		GetInstance().mList.TryGetValue(dispatchId, out data);
+		if (!GetInstance().mList.TryGetValue(dispatchId, out data)) {
+			data = new Data { id = dispatchId, name = string.Empty, rewards = new List<Reward>() };
+		}
 		return data;
 	}
 

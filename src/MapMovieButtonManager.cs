@@ -602,7 +602,7 @@ public class MapMovieButtonManager : MonoBehaviour {
 
 		if( mWait.checkWaitTime() ){
 
-			var button = mMovieButton.GetComponentInChildren<UnityEngine.UI.Button>();
+			var button = mMovieButton.GetComponentInChildren<UnityEngine.UI.Button>( true );
 			// Prevents taps after pickup. The button stays non-interactable for the rest of this
 			// manager's life.
 			button.interactable = false;

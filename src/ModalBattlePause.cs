@@ -16,8 +16,8 @@ public class ModalBattlePause : ModalBase
 
 	public static new void Open()
 	{
-		// Set before opening so the battle stops even if the dialog is already open; cleared only
-		// after giving up succeeds.
+		// Set before opening so the battle stops even if the dialog is already open; cleared by
+		// resuming (Close) or once giving up succeeds.
 		GlobalData.Get().pauseFlag = true;
 		ModalBattlePause modalBattlePause = ModalBase.OpenOnce<ModalBattlePause>("ModalBattlePause");
 		if (modalBattlePause != null)
@@ -47,6 +47,7 @@ public class ModalBattlePause : ModalBase
 		}
 		closeSe = SoundManager.SE.BUTTON_OK;
 		base.Close();
+		GlobalData.Get().pauseFlag = false;
 		SingletonMonoBehaviour<SoundManager>.Instance.PlaySystemVoice(SystemVoices.Pattern.BATTLE_CONTINUE_BUTTON, true);
 	}
 

@@ -57,9 +57,7 @@ public class SpriteReferenceSerializer : MonoBehaviour
 
         l_stringBuilder += l_stringArray[1];
 
-        // The last split element, not the first, is passed as the sprite name; with one '@' that
-        // is the atlas part.
-        string l_spriteName = l_stringArray[l_stringArray.Length - 1];
+        string l_spriteName = l_stringArray[0].Substring(l_stringArray[0].LastIndexOf("/") + 1);
 
         mImage.sprite = SpriteManager.GetSprite(SpriteManager.Atlas.None, l_spriteName, l_stringBuilder);
     }

@@ -2,22 +2,13 @@ using UnityEngine;
 
 /// <summary>
 /// The title scene: the game's start. Loads every master data set from
-/// Resources/MasterData/&lt;name&gt;.json once per run, then creates the objects that live across
-/// scenes (the game strings and the analytics object).
+/// Resources/MasterData/&lt;name&gt;.json, then creates the objects that live across scenes (the
+/// game strings and the analytics object).
 /// </summary>
 public class TitleSceneManager : MonoBehaviour {
 
-	/// <summary>
-	/// Master data is loaded only once: the title scene can be loaded again, and loading
-	/// UnitBaseData twice throws on its duplicate keys.
-	/// </summary>
-	private static bool sMasterDataLoaded;
-
 	void Start() {
-		if (!sMasterDataLoaded) {
-			LoadMasterData();
-			sMasterDataLoaded = true;
-		}
+		LoadMasterData();
 
 		// GameStrings keeps itself across scenes (Awake); a second copy would destroy itself.
 		if (GameStrings.GetInstance() == null) {
@@ -55,6 +46,9 @@ public class TitleSceneManager : MonoBehaviour {
 		for (int i = 0; i < masterData.Length; i++) {
 			string name = masterData[i].GetName();
 			string text = Resources.Load<TextAsset>("MasterData/" + name).text;
+			// The title scene can be loaded again, and loading UnitBaseData over its own rows
+			// throws on the duplicate keys.
+			masterData[i].Delete();
 			masterData[i].LoadFromJSON(text);
 			Debug.Log("[Title] " + name + ": " + new JSONObject(text).Count() + " rows");
 		}

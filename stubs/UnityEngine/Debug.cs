@@ -6,13 +6,12 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Prints "[Log] msg", "[Warning] msg", "[Error] msg" or "[Exception] Type: msg" + stack trace to Console.Out
-	/// (as it is at the call) and raises Application.logMessageReceived. This is a debug build.
+	/// (as it is at the call) and raises Application.logMessageReceived.
 	/// </summary>
 	public static class Debug
 	{
-		public static bool isDebugBuild {
-			get { return true; }
-		}
+		/// <summary>True, as in a development build; settable (stand-in only) to run as a release build.</summary>
+		public static bool isDebugBuild { get; set; } = true;
 
 		/// <summary>The engine would pause its editor here; prints "[Break]".</summary>
 		public static void Break()

@@ -410,8 +410,9 @@ namespace UnityEngine
 			return list;
 		}
 
-		/// <summary>After go's activeSelf or parent changed: wakes what became active, or calls OnDisable and
-		/// OnBecameInvisible (and stops coroutines) on what became inactive.</summary>
+		/// <summary>After go's activeSelf or parent changed: wakes what became active (an enabled Animation plays its
+		/// clip, as one set to play automatically does), or calls OnDisable and OnBecameInvisible (and stops
+		/// coroutines) on what became inactive.</summary>
 		internal static void ActiveChanged(GameObject go, bool was)
 		{
 			bool now = go.activeInHierarchy;
@@ -419,6 +420,7 @@ namespace UnityEngine
 			foreach (GameObject o in Subtree(go)) {
 				if (o != go && !IsActiveBelow(o, go)) continue;
 				foreach (Component c in o.components.ToArray()) {
+					if (now && c is Animation anim && anim.enabled) anim.Play();
 					if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
 					if (now) {
 						if (!mb.awoken) mb.Wake();
