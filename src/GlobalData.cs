@@ -116,7 +116,7 @@ public class GlobalData {
 	public List<int> chapter_clear_flag;
 	/** 直前に初クリアで解放したチャプター */
 	public int clear_chapter;
-	/** イベントID → ステージ群 */
+	/** イベントのチャプター(0オリジン) → ステージ群 */
 	public Dictionary<int, Chapter> event_stage_data;
 	/** チャプター(1オリジン) → イベントポイント */
 	public Dictionary<int, uint> event_point;
