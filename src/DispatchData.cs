@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Dispatch master data, keyed by dispatch id (GlobalData.dispatchResultId names the dispatch that
 /// just came back).
 /// </summary>
-public class DispatchData : IMasterData {
+public class DispatchData : MasterDataBase<DispatchData> {
 	public const string FILE_NAME = "Dispatch";
 
 	/// <summary>
@@ -23,18 +23,7 @@ public class DispatchData : IMasterData {
 		public List<Reward> rewards;
 	}
 
-	private static DispatchData sInstance;
-	private Dictionary<int, Data> mList;
-
-	public DispatchData() {}
-
-	public static DispatchData GetInstance() {
-		if(null == sInstance) {
-			sInstance = new DispatchData();
-			sInstance.mList = new Dictionary<int, Data>();
-		}
-		return sInstance;
-	}
+	private Dictionary<int, Data> mList = new Dictionary<int, Data>();
 
 	/**
 		 取得。An id missing from the master data gives an empty Data (no name, no rewards), as
@@ -48,45 +37,23 @@ public class DispatchData : IMasterData {
 		return data;
 	}
 
-	public void LoadFromJSON(string iJsonString) {
-		Parse(iJsonString);
-
-		byte[] data = System.Text.Encoding.UTF8.GetBytes(iJsonString);
-		AssetManager.SaveLocalMasterData(data, FILE_NAME);
-	}
-
-	public void LoadLocalData() {
-		Parse(AssetManager.LoadLocalMasterData(FILE_NAME));
-	}
-
-	private static void Parse(string iJsonString) {
-		Dictionary<int, Data> list = GetInstance().mList;
-		list.Clear();
-		JSONObject jsonObject = new JSONObject(iJsonString);
-		int datacount = jsonObject.Count();
-		for (int i = 0; i < datacount; i++) {
-			JSONObject j = jsonObject[i];
-			Data dispatch = new Data();
-			dispatch.id			= j.GetFieldAsInt("id");
-			dispatch.name		= j.GetField("name").ToString().Replace("\"", string.Empty);
-			dispatch.difficulty	= j.GetFieldAsInt("difficulty");
-			dispatch.rewards	= new List<Reward>();
-			JSONObject rewards = j.GetField("rewards");
-			for (int k = 0; k < rewards.Count(); k++) {
-				Reward reward = new Reward();
-				reward.item_type	= rewards[k].GetFieldAsInt("item_type");
-				reward.amount		= rewards[k].GetFieldAsInt("amount");
-				dispatch.rewards.Add(reward);
-			}
-			list[dispatch.id] = dispatch;
+	protected override void AddRow(JSONObject j) {
+		Data dispatch = new Data();
+		dispatch.id			= j.GetFieldAsInt("id");
+		dispatch.name		= GetString(j, "name");
+		dispatch.difficulty	= j.GetFieldAsInt("difficulty");
+		dispatch.rewards	= new List<Reward>();
+		JSONObject rewards = j.GetField("rewards");
+		for (int k = 0; k < rewards.Count(); k++) {
+			Reward reward = new Reward();
+			reward.item_type	= rewards[k].GetFieldAsInt("item_type");
+			reward.amount		= rewards[k].GetFieldAsInt("amount");
+			dispatch.rewards.Add(reward);
 		}
+		mList[dispatch.id] = dispatch;
 	}
 
-	public string GetName() { return FILE_NAME; }
+	public override string GetName() { return FILE_NAME; }
 
-	public void Delete() {
-		if (mList != null) {
-			mList.Clear();
-		}
-	}
+	public override void Delete() { mList.Clear(); }
 }

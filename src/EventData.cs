@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Event master data, keyed by event id (the same id as GlobalData.eventId).
 /// </summary>
-public class EventData : IMasterData {
+public class EventData : MasterDataBase<EventData> {
 	public const string FILE_NAME = "Event";
 
 	/** 通常クエストイベント (イベントポイントを集める) */
@@ -23,58 +23,26 @@ public class EventData : IMasterData {
 		}
 	}
 
-	private static EventData sInstance;
-	private Dictionary<int, Data> mList;
-
-	public EventData() {}
-
-	public static EventData GetInstance() {
-		if(null == sInstance) {
-			sInstance = new EventData();
-			sInstance.mList = new Dictionary<int, Data>();
-		}
-		return sInstance;
-	}
+	private Dictionary<int, Data> mList = new Dictionary<int, Data>();
 
 	/**
 		 取得 (無い場合は初期値: 通常イベントではない)
 	**/
 	public static Data Get(int eventId) {
-		if(GetInstance().mList.ContainsKey(eventId) == false) { return new Data(); }
-		return sInstance.mList[eventId];
+		Data data;
+		GetInstance().mList.TryGetValue(eventId, out data);
+		return data;
 	}
 
-	public void LoadFromJSON(string iJsonString) {
-		Parse(iJsonString);
-
-		byte[] data = System.Text.Encoding.UTF8.GetBytes(iJsonString);
-		AssetManager.SaveLocalMasterData(data, FILE_NAME);
+	protected override void AddRow(JSONObject j) {
+		Data ev = new Data();
+		ev.id			= j.GetFieldAsInt("id");
+		ev.event_type	= j.GetFieldAsInt("event_type");
+		ev.pointName	= GetString(j, "point_name");
+		mList[ev.id] = ev;
 	}
 
-	public void LoadLocalData() {
-		Parse(AssetManager.LoadLocalMasterData(FILE_NAME));
-	}
+	public override string GetName() { return FILE_NAME; }
 
-	private static void Parse(string iJsonString) {
-		Dictionary<int, Data> list = GetInstance().mList;
-		list.Clear();
-		JSONObject jsonObject = new JSONObject(iJsonString);
-		int datacount = jsonObject.Count();
-		for (int i = 0; i < datacount; i++) {
-			JSONObject j = jsonObject[i];
-			Data ev = new Data();
-			ev.id			= j.GetFieldAsInt("id");
-			ev.event_type	= j.GetFieldAsInt("event_type");
-			ev.pointName	= j.GetField("point_name").ToString().Replace("\"", string.Empty);
-			list[ev.id] = ev;
-		}
-	}
-
-	public string GetName() { return FILE_NAME; }
-
-	public void Delete() {
-		if (mList != null) {
-			mList.Clear();
-		}
-	}
+	public override void Delete() { mList.Clear(); }
 }

@@ -4,21 +4,10 @@ using System.Collections.Generic;
 /// Stage master data of the event chapters. Rows have the same form as StageData's and are keyed
 /// the same way (chapter and stage, zero-based).
 /// </summary>
-public class EventStageData : IMasterData {
+public class EventStageData : MasterDataBase<EventStageData> {
 	public const string FILE_NAME = "EventStage";
 
-	private static EventStageData sInstance;
-	private Dictionary<int, Dictionary<int, StageData.Data>> mList;
-
-	public EventStageData() {}
-
-	public static EventStageData GetInstance() {
-		if(null == sInstance) {
-			sInstance = new EventStageData();
-			sInstance.mList = new Dictionary<int, Dictionary<int, StageData.Data>>();
-		}
-		return sInstance;
-	}
+	private Dictionary<int, Dictionary<int, StageData.Data>> mList = new Dictionary<int, Dictionary<int, StageData.Data>>();
 
 	/**
 		 取得 (stageId, chapterId は0オリジン)
@@ -27,22 +16,9 @@ public class EventStageData : IMasterData {
 		return StageData.Find(GetInstance().mList, stageId, chapterId);
 	}
 
-	public void LoadFromJSON(string iJsonString) {
-		StageData.Parse(GetInstance().mList, iJsonString);
+	protected override void AddRow(JSONObject j) { StageData.Add(mList, j); }
 
-		byte[] data = System.Text.Encoding.UTF8.GetBytes(iJsonString);
-		AssetManager.SaveLocalMasterData(data, FILE_NAME);
-	}
+	public override string GetName() { return FILE_NAME; }
 
-	public void LoadLocalData() {
-		StageData.Parse(GetInstance().mList, AssetManager.LoadLocalMasterData(FILE_NAME));
-	}
-
-	public string GetName() { return FILE_NAME; }
-
-	public void Delete() {
-		if (mList != null) {
-			mList.Clear();
-		}
-	}
+	public override void Delete() { mList.Clear(); }
 }

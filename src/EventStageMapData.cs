@@ -4,45 +4,21 @@ using System.Collections.Generic;
 /// Map-side stage master data of the event chapters. Rows have the same form as StageMapData's
 /// and are keyed the same way (chapter and stage, zero-based).
 /// </summary>
-public class EventStageMapData : IMasterData {
+public class EventStageMapData : MasterDataBase<EventStageMapData> {
 	public const string FILE_NAME = "EventStageMap";
 
-	private static EventStageMapData sInstance;
-	private Dictionary<int, Dictionary<int, StageMapData.Data>> mList;
-
-	public EventStageMapData() {}
-
-	public static EventStageMapData GetInstance() {
-		if(null == sInstance) {
-			sInstance = new EventStageMapData();
-			sInstance.mList = new Dictionary<int, Dictionary<int, StageMapData.Data>>();
-		}
-		return sInstance;
-	}
+	private Dictionary<int, Dictionary<int, StageMapData.Data>> mList = new Dictionary<int, Dictionary<int, StageMapData.Data>>();
 
 	/**
 		 取得 (stageId, chapterId は0オリジン)
 	**/
 	public static StageMapData.Data Get(int stageId, int chapterId) {
-		return StageMapData.Find(GetInstance().mList, stageId, chapterId);
+		return StageData.Find(GetInstance().mList, stageId, chapterId);
 	}
 
-	public void LoadFromJSON(string iJsonString) {
-		StageMapData.Parse(GetInstance().mList, iJsonString);
+	protected override void AddRow(JSONObject j) { StageMapData.Add(mList, j); }
 
-		byte[] data = System.Text.Encoding.UTF8.GetBytes(iJsonString);
-		AssetManager.SaveLocalMasterData(data, FILE_NAME);
-	}
+	public override string GetName() { return FILE_NAME; }
 
-	public void LoadLocalData() {
-		StageMapData.Parse(GetInstance().mList, AssetManager.LoadLocalMasterData(FILE_NAME));
-	}
-
-	public string GetName() { return FILE_NAME; }
-
-	public void Delete() {
-		if (mList != null) {
-			mList.Clear();
-		}
-	}
+	public override void Delete() { mList.Clear(); }
 }

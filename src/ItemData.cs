@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// The server counts ordinary item kinds from 1 (category = Kind + 1, e.g. 1 = Money) and sends
 /// gacha tickets under their own Kind value.
 /// </summary>
-public class ItemData : IMasterData {
+public class ItemData : MasterDataBase<ItemData> {
 	public const string FILE_NAME = "Item";
 
 	/// <summary>
@@ -37,18 +37,7 @@ public class ItemData : IMasterData {
 		public string   name;
 	}
 
-	private static ItemData sInstance;
-	private Dictionary<int, Data> mList;
-
-	public ItemData() {}
-
-	public static ItemData GetInstance() {
-		if(null == sInstance) {
-			sInstance = new ItemData();
-			sInstance.mList = new Dictionary<int, Data>();
-		}
-		return sInstance;
-	}
+	private Dictionary<int, Data> mList = new Dictionary<int, Data>();
 
 	/// <summary>
 	/// True when kind (as the server sends it) is a gacha ticket.
@@ -61,41 +50,19 @@ public class ItemData : IMasterData {
 	/// Name of the item of the given category (server item type); empty when unknown.
 	/// </summary>
 	public static string GetNameByCategory(int itemType) {
-		if(GetInstance().mList.ContainsKey(itemType) == false) { return string.Empty; }
-		return sInstance.mList[itemType].name;
+		Data data;
+		return GetInstance().mList.TryGetValue(itemType, out data) ? data.name : string.Empty;
 	}
 
-	public void LoadFromJSON(string iJsonString) {
-		Parse(iJsonString);
-
-		byte[] data = System.Text.Encoding.UTF8.GetBytes(iJsonString);
-		AssetManager.SaveLocalMasterData(data, FILE_NAME);
+	protected override void AddRow(JSONObject j) {
+		Data item = new Data();
+		item.id			= j.GetFieldAsInt("id");
+		item.category	= j.GetFieldAsInt("category");
+		item.name		= GetString(j, "name");
+		mList[item.category] = item;
 	}
 
-	public void LoadLocalData() {
-		Parse(AssetManager.LoadLocalMasterData(FILE_NAME));
-	}
+	public override string GetName() { return FILE_NAME; }
 
-	private static void Parse(string iJsonString) {
-		Dictionary<int, Data> list = GetInstance().mList;
-		list.Clear();
-		JSONObject jsonObject = new JSONObject(iJsonString);
-		int datacount = jsonObject.Count();
-		for (int i = 0; i < datacount; i++) {
-			JSONObject j = jsonObject[i];
-			Data item = new Data();
-			item.id			= j.GetFieldAsInt("id");
-			item.category	= j.GetFieldAsInt("category");
-			item.name		= j.GetField("name").ToString().Replace("\"", string.Empty);
-			list[item.category] = item;
-		}
-	}
-
-	public string GetName() { return FILE_NAME; }
-
-	public void Delete() {
-		if (mList != null) {
-			mList.Clear();
-		}
-	}
+	public override void Delete() { mList.Clear(); }
 }

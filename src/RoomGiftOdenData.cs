@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// level L, and the total of oden given (GlobalData.pocket_money_exp) reaches level L once it is
 /// at least cost_oden of level L. A level with no row is never reached.
 /// </summary>
-public class RoomGiftOdenData : IMasterData {
+public class RoomGiftOdenData : MasterDataBase<RoomGiftOdenData> {
 	public const string FILE_NAME = "RoomGiftOden";
 
 	public struct Data {
@@ -32,62 +32,26 @@ public class RoomGiftOdenData : IMasterData {
 		}
 	}
 
-	private static RoomGiftOdenData sInstance;
-	private Dictionary<int, Data> mList;
-
-	public RoomGiftOdenData() {}
-
-	public static RoomGiftOdenData GetInstance() {
-		if(null == sInstance) {
-			sInstance = new RoomGiftOdenData();
-			sInstance.mList = new Dictionary<int, Data>();
-		}
-		return sInstance;
-	}
+	private Dictionary<int, Data> mList = new Dictionary<int, Data>();
 
 	/**
 		 取得 (無いレベルは cost_oden 0: 到達しない)
 	**/
 	public static Data GetDataByLevel(int lv) {
-		if(GetInstance().mList.ContainsKey(lv) == false) {
-			Data none = new Data();
-			none.level = lv;
-			return none;
-		}
-		return sInstance.mList[lv];
+		Data data;
+		if (!GetInstance().mList.TryGetValue(lv, out data)) { data.level = lv; }
+		return data;
 	}
 
-	public void LoadFromJSON(string iJsonString) {
-		Parse(iJsonString);
-
-		byte[] data = System.Text.Encoding.UTF8.GetBytes(iJsonString);
-		AssetManager.SaveLocalMasterData(data, FILE_NAME);
+	protected override void AddRow(JSONObject j) {
+		Data gift = new Data();
+		gift.id			= j.GetFieldAsInt("id");
+		gift.level		= j.GetFieldAsInt("level");
+		gift.cost_oden	= j.GetFieldAsInt("cost_oden");
+		mList[gift.level] = gift;
 	}
 
-	public void LoadLocalData() {
-		Parse(AssetManager.LoadLocalMasterData(FILE_NAME));
-	}
+	public override string GetName() { return FILE_NAME; }
 
-	private static void Parse(string iJsonString) {
-		Dictionary<int, Data> list = GetInstance().mList;
-		list.Clear();
-		JSONObject jsonObject = new JSONObject(iJsonString);
-		int datacount = jsonObject.Count();
-		for (int i = 0; i < datacount; i++) {
-			JSONObject j = jsonObject[i];
-			Data gift = new Data();
-			gift.id			= j.GetFieldAsInt("id");
-			gift.level		= j.GetFieldAsInt("level");
-			gift.cost_oden	= j.GetFieldAsInt("cost_oden");
-			list[gift.level] = gift;
-		}
-	}
-
-	public string GetName() { return FILE_NAME; }
-
-	public void Delete() {
-		if (mList != null) {
-			mList.Clear();
-		}
-	}
+	public override void Delete() { mList.Clear(); }
 }

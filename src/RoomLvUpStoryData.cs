@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Stories told when the room's pocket-money level rises: the lines of one level, in id order,
 /// each spoken by a unit group.
 /// </summary>
-public class RoomLvUpStoryData : IMasterData {
+public class RoomLvUpStoryData : MasterDataBase<RoomLvUpStoryData> {
 	public const string FILE_NAME = "RoomLvUpStory";
 
 	public struct Data {
@@ -14,18 +14,7 @@ public class RoomLvUpStoryData : IMasterData {
 		public string   word;
 	}
 
-	private static RoomLvUpStoryData sInstance;
-	private List<Data> mList;
-
-	public RoomLvUpStoryData() {}
-
-	public static RoomLvUpStoryData GetInstance() {
-		if(null == sInstance) {
-			sInstance = new RoomLvUpStoryData();
-			sInstance.mList = new List<Data>();
-		}
-		return sInstance;
-	}
+	private List<Data> mList = new List<Data>();
 
 	/// <summary>
 	/// True when level lv has a story.
@@ -41,39 +30,18 @@ public class RoomLvUpStoryData : IMasterData {
 		return GetInstance().mList.FindAll(d => d.level == lv);
 	}
 
-	public void LoadFromJSON(string iJsonString) {
-		Parse(iJsonString);
-
-		byte[] data = System.Text.Encoding.UTF8.GetBytes(iJsonString);
-		AssetManager.SaveLocalMasterData(data, FILE_NAME);
+	protected override void AddRow(JSONObject j) {
+		Data story = new Data();
+		story.id		= j.GetFieldAsInt("id");
+		story.level		= j.GetFieldAsInt("level");
+		story.group_id	= j.GetFieldAsInt("group_id");
+		story.word		= GetString(j, "word");
+		mList.Add(story);
 	}
 
-	public void LoadLocalData() {
-		Parse(AssetManager.LoadLocalMasterData(FILE_NAME));
-	}
+	protected override void OnLoaded() { mList.Sort((a, b) => a.id.CompareTo(b.id)); }
 
-	private static void Parse(string iJsonString) {
-		List<Data> list = GetInstance().mList;
-		list.Clear();
-		JSONObject jsonObject = new JSONObject(iJsonString);
-		int datacount = jsonObject.Count();
-		for (int i = 0; i < datacount; i++) {
-			JSONObject j = jsonObject[i];
-			Data story = new Data();
-			story.id		= j.GetFieldAsInt("id");
-			story.level		= j.GetFieldAsInt("level");
-			story.group_id	= j.GetFieldAsInt("group_id");
-			story.word		= j.GetField("word").ToString().Replace("\"", string.Empty);
-			list.Add(story);
-		}
-		list.Sort((a, b) => a.id.CompareTo(b.id));
-	}
+	public override string GetName() { return FILE_NAME; }
 
-	public string GetName() { return FILE_NAME; }
-
-	public void Delete() {
-		if (mList != null) {
-			mList.Clear();
-		}
-	}
+	public override void Delete() { mList.Clear(); }
 }

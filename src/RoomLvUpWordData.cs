@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// What a unit group says when given oden in the room. Each word is unlocked from its level on; a
 /// gift picks one of the group's words of the highest unlocked level.
 /// </summary>
-public class RoomLvUpWordData : IMasterData {
+public class RoomLvUpWordData : MasterDataBase<RoomLvUpWordData> {
 	public const string FILE_NAME = "RoomLvUpWord";
 
 	public struct Data {
@@ -14,18 +14,7 @@ public class RoomLvUpWordData : IMasterData {
 		public string   word;
 	}
 
-	private static RoomLvUpWordData sInstance;
-	private List<Data> mList;
-
-	public RoomLvUpWordData() {}
-
-	public static RoomLvUpWordData GetInstance() {
-		if(null == sInstance) {
-			sInstance = new RoomLvUpWordData();
-			sInstance.mList = new List<Data>();
-		}
-		return sInstance;
-	}
+	private List<Data> mList = new List<Data>();
 
 	/// <summary>
 	/// A word of groupId for level lv: chosen at random among the group's words of the highest
@@ -55,39 +44,18 @@ public class RoomLvUpWordData : IMasterData {
 		return candidates[UnityEngine.Random.Range(0, candidates.Count)];
 	}
 
-	public void LoadFromJSON(string iJsonString) {
-		Parse(iJsonString);
-
-		byte[] data = System.Text.Encoding.UTF8.GetBytes(iJsonString);
-		AssetManager.SaveLocalMasterData(data, FILE_NAME);
+	protected override void AddRow(JSONObject j) {
+		Data word = new Data();
+		word.id			= j.GetFieldAsInt("id");
+		word.level		= j.GetFieldAsInt("level");
+		word.group_id	= j.GetFieldAsInt("group_id");
+		word.word		= GetString(j, "word");
+		mList.Add(word);
 	}
 
-	public void LoadLocalData() {
-		Parse(AssetManager.LoadLocalMasterData(FILE_NAME));
-	}
+	protected override void OnLoaded() { mList.Sort((a, b) => a.id.CompareTo(b.id)); }
 
-	private static void Parse(string iJsonString) {
-		List<Data> list = GetInstance().mList;
-		list.Clear();
-		JSONObject jsonObject = new JSONObject(iJsonString);
-		int datacount = jsonObject.Count();
-		for (int i = 0; i < datacount; i++) {
-			JSONObject j = jsonObject[i];
-			Data word = new Data();
-			word.id			= j.GetFieldAsInt("id");
-			word.level		= j.GetFieldAsInt("level");
-			word.group_id	= j.GetFieldAsInt("group_id");
-			word.word		= j.GetField("word").ToString().Replace("\"", string.Empty);
-			list.Add(word);
-		}
-		list.Sort((a, b) => a.id.CompareTo(b.id));
-	}
+	public override string GetName() { return FILE_NAME; }
 
-	public string GetName() { return FILE_NAME; }
-
-	public void Delete() {
-		if (mList != null) {
-			mList.Clear();
-		}
-	}
+	public override void Delete() { mList.Clear(); }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Map-side stage master data of the normal chapters (the stage names), keyed by chapter and then
 /// by stage. Both keys are stored zero-based, one less than the JSON values.
 /// </summary>
-public class StageMapData : IMasterData {
+public class StageMapData : MasterDataBase<StageMapData> {
 	public const string FILE_NAME = "StageMap";
 
 	public struct Data {
@@ -14,76 +14,30 @@ public class StageMapData : IMasterData {
 		public string   stage_name;
 	}
 
-	private static StageMapData sInstance;
-	private Dictionary<int, Dictionary<int, Data>> mList;
-
-	public StageMapData() {}
-
-	public static StageMapData GetInstance() {
-		if(null == sInstance) {
-			sInstance = new StageMapData();
-			sInstance.mList = new Dictionary<int, Dictionary<int, Data>>();
-		}
-		return sInstance;
-	}
+	private Dictionary<int, Dictionary<int, Data>> mList = new Dictionary<int, Dictionary<int, Data>>();
 
 	/**
-		 取得 (stageId, chapterId は0オリジン)
+		 取得 (stageId, chapterId は0オリジン; 無い場合は stage_name null)
 	**/
 	public static Data GetNormalData(int stageId, int chapterId) {
-		return Find(GetInstance().mList, stageId, chapterId);
+		return StageData.Find(GetInstance().mList, stageId, chapterId);
 	}
+
+	protected override void AddRow(JSONObject j) { Add(mList, j); }
 
 	/// <summary>
-	/// A missing chapter or stage gives a default Data (stage_name null).
+	/// Adds a stage map row to list; shared with EventStageMapData.
 	/// </summary>
-	internal static Data Find(Dictionary<int, Dictionary<int, Data>> list, int stageId, int chapterId) {
-		if(list.ContainsKey(chapterId) == false) { return new Data(); }
-		if(list[chapterId].ContainsKey(stageId) == false) { return new Data(); }
-		return list[chapterId][stageId];
-	}
-
-	public void LoadFromJSON(string iJsonString) {
-		Parse(GetInstance().mList, iJsonString);
-
-		byte[] data = System.Text.Encoding.UTF8.GetBytes(iJsonString);
-		AssetManager.SaveLocalMasterData(data, FILE_NAME);
-	}
-
-	public void LoadLocalData() {
-		Parse(GetInstance().mList, AssetManager.LoadLocalMasterData(FILE_NAME));
-	}
-
-	/// <summary>
-	/// Fills list from a JSON array of stage map rows; shared with EventStageMapData.
-	/// </summary>
-	internal static void Parse(Dictionary<int, Dictionary<int, Data>> list, string iJsonString) {
-		list.Clear();
-		JSONObject jsonObject = new JSONObject(iJsonString);
-		int datacount = jsonObject.Count();
-		for (int i = 0; i < datacount; i++) {
-			Data stage = ParseJsonToData(jsonObject[i]);
-			if (!list.ContainsKey(stage.chapter_id)) {
-				list.Add(stage.chapter_id, new Dictionary<int, Data>());
-			}
-			list[stage.chapter_id][stage.stage_id] = stage;
-		}
-	}
-
-	private static Data ParseJsonToData(JSONObject j) {
+	internal static void Add(Dictionary<int, Dictionary<int, Data>> list, JSONObject j) {
 		Data stage = new Data();
 		stage.id			= j.GetFieldAsInt("id");
 		stage.chapter_id	= j.GetFieldAsInt("chapter_id") - 1;
 		stage.stage_id		= j.GetFieldAsInt("stage_id") - 1;
-		stage.stage_name	= j.GetField("stage_name").ToString().Replace("\"", string.Empty);
-		return stage;
+		stage.stage_name	= GetString(j, "stage_name");
+		StageData.Put(list, stage.chapter_id, stage.stage_id, stage);
 	}
 
-	public string GetName() { return FILE_NAME; }
+	public override string GetName() { return FILE_NAME; }
 
-	public void Delete() {
-		if (mList != null) {
-			mList.Clear();
-		}
-	}
+	public override void Delete() { mList.Clear(); }
 }
