@@ -41,6 +41,11 @@ public class ModalBase : MonoBehaviour
 
 	public bool closeAnimationNow;
 
+	/// <summary>
+	/// Run by Close, after closeSe and the start of the close animation.
+	/// </summary>
+	protected Action onClose;
+
 	private float closeTimer;
 
 	/// <summary>
@@ -101,7 +106,7 @@ public class ModalBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays closeSe and closes with the animation. Ignored while already closing.
+	/// Plays closeSe, closes with the animation and runs onClose. Ignored while already closing.
 	/// </summary>
 	public virtual void Close()
 	{
@@ -111,6 +116,10 @@ public class ModalBase : MonoBehaviour
 		}
 		SingletonMonoBehaviour<SoundManager>.Instance.playSe(closeSe);
 		CloseAnimation();
+		if (onClose != null)
+		{
+			onClose();
+		}
 	}
 
 	/// <summary>

@@ -13,8 +13,6 @@ public class ModalCharaLevelUp : ModalBase
 
 	public Image attackType;
 
-	private Action onClose;
-
 	/// <summary>
 	/// Shows the unit from the master data, e.g. rare 3 shows "raritystar_03".
 	/// </summary>
@@ -31,18 +29,5 @@ public class ModalCharaLevelUp : ModalBase
 		modal.attackType.sprite = SpriteManager.GetSprite(SpriteManager.Atlas.None, "AttackTypeIcon" + (int)data.attack_type, "common_icon");
 		modal.onClose = onClose;
 		return modal;
-	}
-
-	public override void Close()
-	{
-		if (closeAnimationNow)
-		{
-			return;
-		}
-		base.Close();
-		if (onClose != null)
-		{
-			onClose();
-		}
 	}
 }

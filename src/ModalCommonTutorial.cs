@@ -16,8 +16,6 @@ public class ModalCommonTutorial : ModalBase
 
 	private Action<int> onPage;
 
-	private Action onEnd;
-
 	/// <summary>
 	/// onPage is called with the page index each time a page is shown, from 0.
 	/// </summary>
@@ -26,7 +24,7 @@ public class ModalCommonTutorial : ModalBase
 		ModalCommonTutorial modal = Open<ModalCommonTutorial>("ModalCommonTutorial");
 		modal.pages = pages;
 		modal.onPage = onPage;
-		modal.onEnd = onEnd;
+		modal.onClose = onEnd;
 		modal.ShowPage(0);
 		return modal;
 	}
@@ -44,19 +42,6 @@ public class ModalCommonTutorial : ModalBase
 		{
 			closeSe = SoundManager.SE.BUTTON_OK;
 			Close();
-		}
-	}
-
-	public override void Close()
-	{
-		if (closeAnimationNow)
-		{
-			return;
-		}
-		base.Close();
-		if (onEnd != null)
-		{
-			onEnd();
 		}
 	}
 

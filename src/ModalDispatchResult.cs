@@ -14,8 +14,6 @@ public class ModalDispatchResult : ModalBase
 
 	public Text rewards;
 
-	private Action onClose;
-
 	/// <summary>
 	/// Difficulty is shown as stars and each reward on its own line, e.g. "Coin x1,000".
 	/// </summary>
@@ -46,9 +44,5 @@ public class ModalDispatchResult : ModalBase
 		}
 		closeSe = SoundManager.SE.BUTTON_OK;
 		base.Close();
-		if (onClose != null)
-		{
-			onClose();
-		}
 	}
 }

@@ -13,8 +13,6 @@ public class ModalMessage : ModalBase
 
 	private Action onOk;
 
-	private Action onClose;
-
 	/// <summary>
 	/// onOk runs when OK is tapped, onClose whenever the dialog closes.
 	/// </summary>
@@ -40,18 +38,5 @@ public class ModalMessage : ModalBase
 		}
 		closeSe = SoundManager.SE.BUTTON_OK;
 		Close();
-	}
-
-	public override void Close()
-	{
-		if (closeAnimationNow)
-		{
-			return;
-		}
-		base.Close();
-		if (onClose != null)
-		{
-			onClose();
-		}
 	}
 }

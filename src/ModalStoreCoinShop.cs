@@ -9,8 +9,6 @@ public class ModalStoreCoinShop : ModalBase
 {
 	public Text haveStoreCoin;
 
-	private Action onClose;
-
 	private int have_store_coin = -1;
 
 	/// <summary>
@@ -36,18 +34,5 @@ public class ModalStoreCoinShop : ModalBase
 			haveStoreCoin.text = GameStrings.GetInstance().GetString("HAVING_DIAMOND_COUNTS", have_store_coin);
 		}
 		base.Update();
-	}
-
-	public override void Close()
-	{
-		if (closeAnimationNow)
-		{
-			return;
-		}
-		base.Close();
-		if (onClose != null)
-		{
-			onClose();
-		}
 	}
 }
