@@ -123,8 +123,8 @@ public class GlobalData {
 	/** 解放済みユニット(種別 → ユニットID) */
 	private Dictionary<int, List<int>> mUnitOpen;
 	private int mTutorialStep;
-	private List<UnitData> mUnitData;
-	private List<UnitData> mRareUnitData;
+	private Dictionary<int, UnitData> mUnitData;
+	private Dictionary<int, UnitData> mRareUnitData;
 	#endregion
 
 	#region ルーム
@@ -232,24 +232,27 @@ public class GlobalData {
 	/// 所持している味方ユニット(種別0)。ユニットID(0オリジン)で引く。
 	/// Built from the master data on first use, and again when the master table's length changes.
 	/// </summary>
-	public List<UnitData> unit_data {
+	public Dictionary<int, UnitData> unit_data {
 		get { return GetUnitList(ref mUnitData, UnitBaseData.KIND_UNIT_ALLY); }
 	}
 
 	/// <summary>
 	/// 所持しているEX味方ユニット(種別1)。ユニットID(0オリジン)で引く。
 	/// </summary>
-	public List<UnitData> rare_unit_data {
+	public Dictionary<int, UnitData> rare_unit_data {
 		get { return GetUnitList(ref mRareUnitData, UnitBaseData.KIND_UNIT_ALLY_EX); }
 	}
 
-	private static List<UnitData> GetUnitList(ref List<UnitData> list, int kind) {
+	private static Dictionary<int, UnitData> GetUnitList(ref Dictionary<int, UnitData> list, int kind) {
 		UnitBaseData.GetInstance();
 		int length = UnitBaseData.GetLength(kind);
 		if (list == null || list.Count != length) {
-			list = new List<UnitData>();
-			for (int i = 0; i < length; i++) {
-				list.Add(new UnitData(i, kind));
+			// The ids have gaps (e.g. EX units 6, 7, 130, 235): every id is tried until each row is found.
+			list = new Dictionary<int, UnitData>();
+			for (int id = 0; list.Count < length; id++) {
+				if (UnitBaseData.Get(kind, id).name != null) {
+					list.Add(id, new UnitData(id, kind));
+				}
 			}
 		}
 		return list;

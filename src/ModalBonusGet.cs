@@ -21,9 +21,24 @@ public class ModalBonusGet : ModalBase
 	/// Shows the item by its name from ItemData, whose category is the kind plus one except for
 	/// gacha tickets (their kind is the server value), e.g. StoreCoin 5 shows the category-2 name
 	/// and "x5". FirstClear is the only kind, so kind does not change what is shown.
+	/// The coins, diamonds or rare oden shown are given to the player here and saved.
 	/// </summary>
 	public static ModalBonusGet Open(Kind kind, ItemData.Kind itemKind, int value)
 	{
+		GlobalData gd = GlobalData.Get();
+		switch (itemKind)
+		{
+		case ItemData.Kind.Money:
+			gd.addMoney(value);
+			break;
+		case ItemData.Kind.StoreCoin:
+			gd.store_coin += value;
+			gd.GameDataSave();
+			break;
+		case ItemData.Kind.Oden:
+			gd.addOden(value);
+			break;
+		}
 		ModalBonusGet modal = Open<ModalBonusGet>("ModalBonusGet");
 		int category = ItemData.IsGachaTicket((int)itemKind) ? (int)itemKind : (int)itemKind + 1;
 		modal.itemName.text = ItemData.GetNameByCategory(category);

@@ -234,10 +234,13 @@ public class BattleDialogTests : GameTest
 		result.Close();
 		ModalBonusGet bonus = Dialog<ModalBonusGet>();
 		Assert.Equal(("Diamonds", "x5"), (bonus.itemName.text, bonus.amount.text));
+		Assert.Equal(5, G.store_coin);
 		Frames(1);
 		Assert.True(result == null);
 		bonus.Close();
 		Assert.True(InMap());
+		Restart();
+		Assert.Equal(5, G.store_coin);
 	}
 
 	[Fact]
@@ -248,7 +251,7 @@ public class BattleDialogTests : GameTest
 		G.chapter_data[0].stage_clear_time[9] = 45;
 		ModalBattleResult.Open();
 		ModalBattleResult result = Dialog<ModalBattleResult>();
-		Assert.Equal("00:50", result.clearTime.text);
+		Assert.Equal(("1-10 Town Hall", "00:50"), (result.stageName.text, result.clearTime.text));
 		Assert.False(result.clearTimeLabel.activeSelf);
 		Assert.Equal(45, G.chapter_data[0].stage_clear_time[9]);
 		Assert.Equal("map_medal_1", result.clearTimeMedal.sprite.name);

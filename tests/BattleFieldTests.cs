@@ -43,6 +43,15 @@ public class BattleFieldTests : GameTest
 		Assert.True(cell.fill.activeSelf);
 		Assert.Contains("[Audio] SoundManager: BUTTON_OK", Output);
 		Assert.Contains("[Audio] SoundManager: chara_001_sortie", Output);
+
+		// EX units are looked up by their own ids, which have gaps (6, 7, 130, 235).
+		BattleSortieCell ex = Find<BattleSortieCell>(CELL + 7);
+		ex.SetData(1, 235, 7);
+		Frames(1);
+		Assert.Equal(("300AP", "AttackTypeIcon1", 10f), (ex.costText.text, ex.typeImage.sprite.name, ex.slider.maxValue));
+		ex.TouchSortieCell();
+		Frames(1);
+		Assert.Equal(600, gd.battle_cost_point.Get());
 	}
 
 	[Fact]
