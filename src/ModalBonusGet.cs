@@ -25,6 +25,22 @@ public class ModalBonusGet : ModalBase
 	/// </summary>
 	public static ModalBonusGet Open(Kind kind, ItemData.Kind itemKind, int value)
 	{
+		Give(itemKind, value);
+		ModalBonusGet modal = Open<ModalBonusGet>("ModalBonusGet");
+		int category = ItemData.IsGachaTicket((int)itemKind) ? (int)itemKind : (int)itemKind + 1;
+		modal.itemName.text = ItemData.GetNameByCategory(category);
+		modal.icon.sprite = SpriteManager.GetSprite(SpriteManager.Atlas.Item, "item_" + category);
+		modal.amount.text = "x" + value.ToString("#,0");
+		modal.closeSe = SoundManager.SE.BUTTON_OK;
+		return modal;
+	}
+
+	/// <summary>
+	/// Adds coins, diamonds or rare oden to what the player holds and saves it. A gacha ticket
+	/// is not counted by the client, so it adds nothing.
+	/// </summary>
+	public static void Give(ItemData.Kind itemKind, int value)
+	{
 		GlobalData gd = GlobalData.Get();
 		switch (itemKind)
 		{
@@ -39,13 +55,6 @@ public class ModalBonusGet : ModalBase
 			gd.addOden(value);
 			break;
 		}
-		ModalBonusGet modal = Open<ModalBonusGet>("ModalBonusGet");
-		int category = ItemData.IsGachaTicket((int)itemKind) ? (int)itemKind : (int)itemKind + 1;
-		modal.itemName.text = ItemData.GetNameByCategory(category);
-		modal.icon.sprite = SpriteManager.GetSprite(SpriteManager.Atlas.Item, "item_" + category);
-		modal.amount.text = "x" + value.ToString("#,0");
-		modal.closeSe = SoundManager.SE.BUTTON_OK;
-		return modal;
 	}
 
 	/// <summary>

@@ -424,6 +424,8 @@ public class RoomSceneManager : MonoBehaviour
 
 				int itemType = reward.GetFieldAsInt("item_type");
 				int amount = reward.GetFieldAsInt("amount");
+				// The server's item type is the kind plus one (1 = coins).
+				ModalBonusGet.Give((ItemData.Kind)(itemType - 1), amount);
 
 
 				GameStrings gs = GameStrings.GetInstance();

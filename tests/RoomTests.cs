@@ -178,8 +178,10 @@ public class RoomTests : GameTest
 		Assert.Equal(0, Count("/user_room_pocket_money"));
 
 		Find<ModalCommonTutorial>("ModalCanvas/ModalCommonTutorial(Clone)").TouchNext();
+		Assert.Equal(0, GlobalData.Get().money);
 		Manager.TouchMother();
 		FramesUntil(() => Find<ModalItemGet>("ModalCanvas/ModalItemGet(Clone)") != null);
+		Assert.Equal(100, GlobalData.Get().money);
 		ModalItemGet modal = Find<ModalItemGet>("ModalCanvas/ModalItemGet(Clone)");
 		Assert.Equal("Today's Pocket Money", modal.title.text);
 		Assert.Equal("Mom gave you 100 Coins!", modal.message.text);
@@ -194,6 +196,7 @@ public class RoomTests : GameTest
 		Manager.TouchMother();
 		Frames(5);
 		Assert.Equal(1, Count("/user_room_pocket_money"));
+		Assert.Equal(100, GlobalData.Get().money);
 
 		// After a restart the mother is back, but the server has nothing more today.
 		Restart();
@@ -204,6 +207,7 @@ public class RoomTests : GameTest
 		Frames(40);
 		Assert.Null(GameObject.Find("ModalCanvas/ModalItemGet(Clone)"));
 		Assert.True(Manager.mUIMother.activeSelf);
+		Assert.Equal(100, GlobalData.Get().money);
 	}
 
 	[Fact]
