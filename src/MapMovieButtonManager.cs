@@ -59,6 +59,9 @@ public class MapMovieButtonManager : MonoBehaviour {
 	public void Init( Transform parentTrans, GameObject movieButton ){
 
 		mParentTransform = parentTrans;
+		mbOpenModal = false;
+		mbPlayMovie = false;
+		mbPlayEnd = false;
 
 		mMovieButton = movieButton;
 		mMovieTrans = movieButton.transform as RectTransform;
@@ -187,7 +190,7 @@ public class MapMovieButtonManager : MonoBehaviour {
 	}
 
 	void StartMovie(){
-		// At most one ad is shown per manager.
+		// At most one ad is shown per Init.
 		if( mbPlayMovie ){
 			return;
 		}
@@ -196,7 +199,7 @@ public class MapMovieButtonManager : MonoBehaviour {
 		EndAction( true );
 
 
-		// BGM is stopped before the ad. It is resumed with track 2 only on a rewarded finish.
+		// BGM is stopped before the ad. It is resumed with track 2 when the ad ends or fails.
 		SingletonMonoBehaviour<SoundManager>.Instance.stopBgm();
 
 		AppLovinHelper.ShowAd(
@@ -248,6 +251,10 @@ public class MapMovieButtonManager : MonoBehaviour {
 			AddStoreCoin();
 			SingletonMonoBehaviour<SoundManager>.Instance.playBgm( 2, 0.0f );
 		}
+		else {
+
+			SingletonMonoBehaviour<SoundManager>.Instance.playBgm( 2, 0.0f );
+		}
 	}
 	void LoadAdCallback( bool success ) {
 
@@ -257,6 +264,7 @@ public class MapMovieButtonManager : MonoBehaviour {
 		} else {
 
 			Debug.Log( "FailedPlaying" );
+			SingletonMonoBehaviour<SoundManager>.Instance.playBgm( 2, 0.0f );
 
 			var strings = GameStrings.GetInstance();
 			ModalMessage.Open(

@@ -28,8 +28,8 @@ public class RoomMovieButtonManager : MonoBehaviour
 	{
 		get
 		{
-			// Once a reward has been granted or the modal declined, the button no longer blocks
-			// room input, even though the other flags stay set.
+			// Once a reward has been granted, the ad has failed or the modal was declined, the
+			// button no longer blocks room input, even though the other flags stay set.
 			if(mbPlayEnd) return false;
 
 			return mbOpenModal || mbPlayMovie;
@@ -68,6 +68,9 @@ public class RoomMovieButtonManager : MonoBehaviour
 	public void Init(GameObject movieButton)
 	{
 		mMovieButton = movieButton;
+		mbOpenModal = false;
+		mbPlayMovie = false;
+		mbPlayEnd = false;
 
 		string atlasName = SpriteManager.GetAtlasName
 		(
@@ -144,7 +147,7 @@ public class RoomMovieButtonManager : MonoBehaviour
 			()=>
 			{
 				// Declining sets mbPlayEnd, so IsPlaying turns false and AddRareOden will return
-				// early for the rest of this manager's life.
+				// early until Init runs again.
 				mbPlayEnd = true;
 				EndAction();
 			},
@@ -185,8 +188,8 @@ public class RoomMovieButtonManager : MonoBehaviour
 	/// </summary>
 	void StartMovie()
 	{
-		// Guards against a second ad start from repeated taps; mbPlayMovie is never reset, so only
-		// one ad per manager.
+		// Guards against a second ad start from repeated taps; mbPlayMovie is reset only by Init, so
+		// only one ad per Init.
 		if(mbPlayMovie) return;
 		mbPlayMovie = true;
 
@@ -239,8 +242,8 @@ public class RoomMovieButtonManager : MonoBehaviour
     /// <param name="success"></param>
     private void MovieRewardCallback(bool success)
     {
-        // Only a confirmed reward grants currency and restarts BGM; on failure the BGM stays
-        // stopped.
+        // Only a confirmed reward grants currency; a failure ends the play without it. Either way
+        // the BGM restarts.
         Debug.Log("Movie callback. Success: " + success);
 
         // 動画再生終了
@@ -249,6 +252,11 @@ public class RoomMovieButtonManager : MonoBehaviour
             Debug.Log("FinishedPlaying");
             AddRareOden();
 
+            SingletonMonoBehaviour<SoundManager>.Instance.playBgm(2);
+        }
+        else
+        {
+            mbPlayEnd = true;
             SingletonMonoBehaviour<SoundManager>.Instance.playBgm(2);
         }
     }
@@ -268,9 +276,11 @@ public class RoomMovieButtonManager : MonoBehaviour
         }
         else
         {
-            // A load failure shows an error modal but leaves the flags set, so the button stays
-            // hidden.
+            // A load failure shows an error modal and ends the play, so room input and the BGM
+            // come back; the button stays hidden.
             Debug.Log("FailedPlaying");
+            mbPlayEnd = true;
+            SingletonMonoBehaviour<SoundManager>.Instance.playBgm(2);
 
             GameStrings gs = GameStrings.GetInstance();
             ModalMessage.Open(

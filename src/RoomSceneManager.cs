@@ -355,10 +355,13 @@ public class RoomSceneManager : MonoBehaviour
 		jsonText = jsonText.Remove(jsonText.Length-1) + "]";
 
 		query.Add("group_ids", jsonText);
+		// Only what was sent counts as synced; gifts given while the request is out go next time.
+		int sentCount = mGroupIdList.Count;
+		int sentOden = GlobalData.Get().getOden();
 
 		SingletonMonoBehaviour<APIConnector>.Instance.WWW(UrlDefine.Get(UrlDefine.Kind.USER_ROOM_GIFT_ODEN), query, (strJson)=>
 		{
-			mGroupIdList.Clear();
+			mGroupIdList.RemoveRange(0, sentCount);
 
 			GlobalData gd = GlobalData.Get();
 
@@ -371,7 +374,7 @@ public class RoomSceneManager : MonoBehaviour
 
 			mGiftRareOden.EndNeedRareOden();
 
-			mNowOdenNum = gd.getOden();
+			mNowOdenNum = sentOden;
 		},
 		null);
 	}

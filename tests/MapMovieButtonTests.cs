@@ -170,6 +170,17 @@ public class MapMovieButtonTests : GameTest
 		Assert.False(Button.GetComponent<Button>().interactable);
 		Until(() => Walker == null);
 		Assert.Equal(0, Count("/movie_reward {"));
+
+		// No while the ally stands at the button: it shows BAD and walks off.
+		Load("Map");
+		Reveal();
+		Until(() => Walker == null);
+		Until(() => Walker != null && Walker.emotion.gameObject.activeSelf);
+		ally = Walker;
+		Answer(false);
+		Until(() => ally.emotion.GetComponent<Image>().sprite.name == "emotion_19", 300);
+		Until(() => Walker == null);
+		Assert.DoesNotContain("Exception", Output);
 	}
 
 	[Fact]

@@ -299,15 +299,30 @@ public class RoomTests : GameTest
 		Assert.Equal(4, gd.room_movie_data.user_count);
 		Assert.True(Manager.ButtonEnable);
 
+		// A video that fails to load gives back the room's input and music, and no oden.
+		Environment.SetEnvironmentVariable("AD_STANDIN", "fail");
+		EnterRoom();
+		Manager.ToucheButtonMovie();
+		Find<ModalSelectYesNo>("ModalCanvas/ModalSelectYesNo(Clone)").TouchYes();
+		FramesUntil(() => Message != null);
+		Assert.Equal("Error", Message.title.text);
+		Assert.True(Manager.ButtonEnable);
+		Assert.True(SingletonMonoBehaviour<SoundManager>.Instance.GetComponents<AudioSource>().Single(a => a.loop).isPlaying);
+		Assert.Equal(20, gd.getOden());
+		Environment.SetEnvironmentVariable("AD_STANDIN", null);
+
 		// No: the button goes for this visit, and no video plays.
 		EnterRoom();
 		Manager.ToucheButtonMovie();
 		Find<ModalSelectYesNo>("ModalCanvas/ModalSelectYesNo(Clone)").TouchNo();
 		Assert.False(MovieButton.activeSelf);
 		Assert.True(Manager.ButtonEnable);
-		Assert.Equal(1, Count("[Ad] ShowAd"));
+		Assert.Equal(2, Count("[Ad] ShowAd"));
 
-		EnterRoom();
+		// Made again in the same visit, the button starts afresh: its video is rewarded.
+		RoomMovieButtonManager.Create(MovieButton);
+		Frames(60);
+		Assert.True(MovieButton.activeSelf);
 		Manager.ToucheButtonMovie();
 		Find<ModalSelectYesNo>("ModalCanvas/ModalSelectYesNo(Clone)").TouchYes();
 		FramesUntil(() => Message != null);
