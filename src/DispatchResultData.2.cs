@@ -30,7 +30,7 @@ public class DispatchResultDataSuccess
 		// 3000, drops to 1500, and that is within 2000, so the second scene is picked.
 		for(int i=0; i<percent.Length; i++)
 		{
-			if(ran <= percent[i])
+			if(ran < percent[i])
 			{
 				if(i == 0)return GetList1(home, unitParents, sun);
 				if(i == 1)return GetList2(home, unitParents, sun);

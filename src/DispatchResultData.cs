@@ -39,10 +39,10 @@ public class DispatchResultDataFailure
         int randomNum = UnityEngine.Random.Range(0, total);
 
         // Walks the buckets, subtracting each weight until the remainder fits. For example, 4500
-        // is above 4000, leaving 500, which is at most 2000, so GetList2 is chosen.
+        // is above 4000, leaving 500, which is under 2000, so GetList2 is chosen.
         for (int i2 = 0; i2 < listNo.Length; i2++)
         {
-            if (randomNum <= listNo[i2])
+            if (randomNum < listNo[i2])
             {
                 if (i2 == 0) { return GetList1(home, unitParents, sun, animator); }
                 if (i2 == 1) { return GetList2(home, unitParents, sun, animator); }

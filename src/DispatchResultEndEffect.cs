@@ -76,6 +76,7 @@ public class DispatchResultEndEffect : MonoBehaviour
 		else if(data.IsFailure())
 		{
 			thName = "failure";
+			flash.gameObject.SetActive(false);
 			var trans = loseBack.GetComponent<RectTransform>();
 			// The lose backdrop starts 370 up and slides to the centre over 1 second, so the text
 			// is delayed by that second.
@@ -87,6 +88,7 @@ public class DispatchResultEndEffect : MonoBehaviour
 		else
 		{
 			thName = "ebacle";
+			flash.gameObject.SetActive(false);
 			var trans = loseBack.GetComponent<RectTransform>();
 			trans.anchoredPosition = new Vector2(0f, 370f);
 			loseBack.SetActive(true);
@@ -228,9 +230,9 @@ public class DispatchResultEndEffect : MonoBehaviour
 
 		//フラッシュ
 		flashTimer += Time.deltaTime;
-		// The flash frame advances every 0.1 seconds; the counter is incremented before use and
-		// reset after 5, so frames cycle light_01 to light_05.
-		if(flashTimer > 0.1f)
+		// The flash frame advances every interval seconds (0.1 by default); the counter is
+		// incremented before use and reset after 5, so frames cycle light_01 to light_05.
+		if(flashTimer > interval)
 		{
 			flashTimer = 0f;
 			flashCounter++;
@@ -246,7 +248,7 @@ public class DispatchResultEndEffect : MonoBehaviour
 		if(wordLastTween != null && !wordLastTween.enabled)
 		{
 			wordLastTween = null;
-			if(DispatchResultData.Get().IsSuccess())
+			if(DispatchResultData.Get().IsSuccess() || DispatchResultData.Get().IsGreat())
 			{
 				MyTween.Add(word1, 0.5f, 0f, MyTween.Loop.PING_PONG_LOOP).Scale(Vector3.one*1.5f);
 				if(isWord2)

@@ -295,7 +295,7 @@ public class DispatchResultSceneManager : MonoBehaviour
 
                     bool disp = (actionData.args[0] == 1);
 
-                    staging.SetData(actionData.second, StagingChara.eActionType.Disp, 1);
+                    staging.SetData(actionData.second, StagingChara.eActionType.Disp, disp ? 1 : 0);
                 }
                 break;
             case "EMOTION":

@@ -112,7 +112,7 @@ public class DispatchResultTests : GameTest
 	}
 
 	[Fact]
-	public void AGreatSuccessBringsAGuestAndShowsBothWordsWithoutAPulse()
+	public void AGreatSuccessBringsAGuestAndPulsesBothWords()
 	{
 		Begin(true, Result.Great);
 		List<UnitDispatch> units = Units();
@@ -124,7 +124,8 @@ public class DispatchResultTests : GameTest
 		Assert.Equal("greatsuccess_text_01", Sprite("Canvas/EndEffect/word1"));
 		Assert.Equal("greatsuccess_text_02", Sprite("Canvas/EndEffect/word2"));
 		Assert.NotNull(GameObject.Find("Canvas/EndEffect/flash"));
-		Assert.Equal(1f, GameObject.Find("Canvas/EndEffect/word1").transform.localScale.x, 2);
+		Assert.True(GameObject.Find("Canvas/EndEffect/word1").transform.localScale.x > 1.1f);
+		Assert.True(GameObject.Find("Canvas/EndEffect/word2").transform.localScale.x > 1.1f);
 	}
 
 	[Fact]
