@@ -114,8 +114,8 @@ public class BattleSortieCell : MonoBehaviour
         }
         else if (gd.battle_cost_point.GetUncheck() >= ud.cost.GetUncheck() && !button.interactable && slider.value >= slider.maxValue)
 		{
-			if (gd.gameMain == null || (gd.gameMain.firstLineIsAbove && (sortie_id <= gd.SORTIE_UNIT_MAX / 2)) ||
-			( ! gd.gameMain.firstLineIsAbove && (sortie_id > gd.SORTIE_UNIT_MAX/2)))
+			if (gd.gameMain != null && ((gd.gameMain.firstLineIsAbove && (sortie_id <= gd.SORTIE_UNIT_MAX / 2)) ||
+			( ! gd.gameMain.firstLineIsAbove && (sortie_id > gd.SORTIE_UNIT_MAX/2))))
 			{
 				button.interactable = true;
                 selectable_attack_type_.interactable = true;

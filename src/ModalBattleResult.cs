@@ -532,8 +532,8 @@ public class ModalBattleResult : ModalBase
 	 * 動画広告再生
 	 */
 	public void ViewMovieAd() {
-		// Guards against more than one ad request from repeated taps. It is never reset, so only
-		// one attempt can be made per result screen.
+		// Guards against more than one ad request from repeated taps. It is reset when the ad fails
+		// to load or is closed early, so the ad can be tried again.
 		if( isTouchView ) return;
 		isTouchView = true;
 
@@ -583,15 +583,19 @@ public class ModalBattleResult : ModalBase
 			Debug.Log("FinishedPlaying");
 			AddCoin();
 			ButtonAdView.gameObject.SetActive(false);
-			if(GlobalData.Get().eventId > 0){
-				StageData.Data stage_data = EventStageData.Get(GlobalData.Get().stageId, GlobalData.Get().chapterId);
-				SoundManager.Instance.playBgm( stage_data.bgm_id );
-			}else {
-				//通常モードの時はメニューBGMから変更する
-				StageData.Data stage_data = StageData.Get(GlobalData.Get().stageId, GlobalData.Get().chapterId);
-				// In normal mode, music 14 is played rather than the stage's own music.
-				SoundManager.Instance.playBgm( 14 );				
-			}
+		}else{
+			// Closed early: the ad may be tried again.
+			isTouchView = false;
+		}
+		// The music stopped for the ad comes back whether or not it was watched.
+		if(GlobalData.Get().eventId > 0){
+			StageData.Data stage_data = EventStageData.Get(GlobalData.Get().stageId, GlobalData.Get().chapterId);
+			SoundManager.Instance.playBgm( stage_data.bgm_id );
+		}else {
+			//通常モードの時はメニューBGMから変更する
+			StageData.Data stage_data = StageData.Get(GlobalData.Get().stageId, GlobalData.Get().chapterId);
+			// In normal mode, music 14 is played rather than the stage's own music.
+			SoundManager.Instance.playBgm( 14 );				
 		}
 	}
 	
@@ -622,6 +626,8 @@ public class ModalBattleResult : ModalBase
 				com.adjust.sdk.AdjustEvent adjustEvent = new com.adjust.sdk.AdjustEvent("ADJUST_TOKEN_MOVIE_AD_FAIL");
 				com.adjust.sdk.Adjust.trackEvent(adjustEvent);
 			}
+			// No reward follows a failed load: the music comes back and the ad may be tried again.
+			MovieRewardCallback(false);
 		}
 	}	
 	/**
