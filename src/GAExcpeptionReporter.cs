@@ -44,4 +44,8 @@ public class GAExcpeptionReporter : MonoBehaviour {
 		Application.logMessageReceived += HandleLog;
 	}
 
+	void OnDestroy() {
+		Application.logMessageReceived -= HandleLog;
+	}
+
 }

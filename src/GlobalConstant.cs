@@ -169,7 +169,7 @@ public class GlobalConstant
 
 	public const string BILLION								=" Billion ";
 
-	public const string TEN_THOUSAND							=" Billion ";
+	public const string TEN_THOUSAND							=" Ten Thousand ";
 
 	public const string AFTER_TEXT							= "Remaining";
 

@@ -96,10 +96,15 @@ public abstract class HackProof
 		private const string DEFAULT_TAG = "Default";
 
 		// タグとマネージャの対応表。
-		private static Dictionary<string, HackProof.Manager> sManagerDictionary;
+		// Also the lock of every manager: the finalizer thread unregisters values while the game reads them.
+		private static Dictionary<string, HackProof.Manager> sManagerDictionary = new Dictionary<string, HackProof.Manager>();
 
-		// 管理している値のリスト。
-		private LinkedList<HackProof> mList;
+		// 管理している値のリスト。Weak references that last through finalization, so a value no longer used
+		// is finalized (and unregisters itself) while its bytes still count until then.
+		private LinkedList<WeakReference<HackProof>> mList;
+
+		// The dummy value registered by Initialize, kept alive by the manager.
+		private HackProofInt mDummy;
 
 		// 最後に計算したHash値。
 		private int mHash;
@@ -111,22 +116,20 @@ public abstract class HackProof
 		/// </summary>
 		public static HackProof.Manager GetInstance(string iTag = DEFAULT_TAG)
 		{
-			if (sManagerDictionary == null)
+			lock (sManagerDictionary)
 			{
-				sManagerDictionary = new Dictionary<string, HackProof.Manager>();
-			}
+				if (!sManagerDictionary.ContainsKey(iTag))
+				{
+					HackProof.Manager manager = new HackProof.Manager();
+					sManagerDictionary.Add(iTag, manager);
+					// Initialize constructs a HackProofInt, which calls GetInstance for this same tag.
+					// Adding to the dictionary first lets that call find this manager instead of
+					// creating another one.
+					manager.Initialize(iTag);
+				}
 
-			if (!sManagerDictionary.ContainsKey(iTag))
-			{
-				HackProof.Manager manager = new HackProof.Manager();
-				sManagerDictionary.Add(iTag, manager);
-				// Initialize constructs a HackProofInt, which calls GetInstance for this same tag.
-				// Adding to the dictionary first lets that call find this manager instead of
-				// creating another one.
-				manager.Initialize(iTag);
+				return sManagerDictionary[iTag];
 			}
-
-			return sManagerDictionary[iTag];
 		}
 
 		/// <summary>
@@ -134,11 +137,14 @@ public abstract class HackProof
 		/// </summary>
 		public void Register(HackProof iValue, bool iUpdateHash = true)
 		{
-			mList.AddLast(iValue);
-
-			if (iUpdateHash)
+			lock (sManagerDictionary)
 			{
-				UpdateHash();
+				mList.AddLast(new WeakReference<HackProof>(iValue, true));
+
+				if (iUpdateHash)
+				{
+					UpdateHash();
+				}
 			}
 		}
 
@@ -147,8 +153,19 @@ public abstract class HackProof
 		/// </summary>
 		public void Unregister(HackProof iValue)
 		{
-			mList.Remove(iValue);
-			UpdateHash();
+			lock (sManagerDictionary)
+			{
+				for (LinkedListNode<WeakReference<HackProof>> node = mList.First; node != null; node = node.Next)
+				{
+					HackProof value;
+					if (node.Value.TryGetTarget(out value) && value == iValue)
+					{
+						mList.Remove(node);
+						break;
+					}
+				}
+				UpdateHash();
+			}
 		}
 
 		/// <summary>
@@ -156,7 +173,10 @@ public abstract class HackProof
 		/// </summary>
 		public void UpdateHash()
 		{
-			mHash = ComputeHash();
+			lock (sManagerDictionary)
+			{
+				mHash = ComputeHash();
+			}
 		}
 
 		/// <summary>
@@ -164,7 +184,10 @@ public abstract class HackProof
 		/// </summary>
 		public bool Validate()
 		{
-			return mHash == ComputeHash();
+			lock (sManagerDictionary)
+			{
+				return mHash == ComputeHash();
+			}
 		}
 
 		/// <summary>
@@ -172,8 +195,8 @@ public abstract class HackProof
 		/// </summary>
 		private void Initialize(string iTag)
 		{
-			mList = new LinkedList<HackProof>();
-			new HackProofInt(UnityEngine.Random.Range(1073741823, int.MaxValue), iTag, true);
+			mList = new LinkedList<WeakReference<HackProof>>();
+			mDummy = new HackProofInt(UnityEngine.Random.Range(1073741823, int.MaxValue), iTag, true);
 			// The stored hash is left at 0 after the dummy value registers. It only matches again
 			// after the next UpdateHash for this tag.
 			mHash = 0;
@@ -186,8 +209,14 @@ public abstract class HackProof
 		{
 			int hash = 65599;
 
-			foreach (HackProof value in mList)
+			foreach (WeakReference<HackProof> reference in mList)
 			{
+				HackProof value;
+				if (!reference.TryGetTarget(out value))
+				{
+					continue;
+				}
+
 				foreach (byte b in value.GetBytes())
 				{
 					// The shifts add up to hash * 65599 (64 + 65536 - 1), plus the byte. The

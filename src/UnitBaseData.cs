@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using P31RestKit;
 
@@ -276,8 +277,8 @@ public class UnitBaseData : IMasterData {
 	 
 	/// <summary>
 	/// Every field is required. A missing field makes GetField return null and the ToString call
-	/// throw. The parse uses the current culture, so a comma decimal separator can change how
-	/// floats are read.
+	/// throw. Floats are read in the invariant culture, as JSON writes them, whatever the device's
+	/// decimal separator.
 	/// </summary>
 	private Data ParseJsonToData(JSONObject j) 
 	{
@@ -304,38 +305,38 @@ public class UnitBaseData : IMasterData {
 		
 		unit.attack_type 			= new HackProofInt(int.Parse(j.GetField("attack_type").ToString()), HACKPROOF_KEY );
 		unit.cost 					= new HackProofInt(int.Parse(j.GetField("cost").ToString()), HACKPROOF_KEY);
-		unit.reproduct_speed 		= new HackProofFloat(float.Parse(j.GetField("reproduct_speed").ToString()), HACKPROOF_KEY);
-		unit.walk_speed 			= new HackProofFloat(float.Parse(j.GetField("walk_speed").ToString()), HACKPROOF_KEY);
-		unit.max_hp 				= new HackProofFloat(float.Parse(j.GetField("max_hp").ToString()), HACKPROOF_KEY);
-		unit.attack 				= new HackProofFloat(float.Parse(j.GetField("attack").ToString()), HACKPROOF_KEY);
-		unit.base_attack 			= new HackProofFloat(float.Parse(j.GetField("base_attack").ToString()), HACKPROOF_KEY);
-		unit.attack_befor 			= new HackProofFloat(float.Parse(j.GetField("attack_befor").ToString()), HACKPROOF_KEY);
-		unit.attack_speed 			= new HackProofFloat(float.Parse(j.GetField("attack_speed").ToString()), HACKPROOF_KEY);
-		unit.attack_wait 			= new HackProofFloat(float.Parse(j.GetField("attack_wait").ToString()), HACKPROOF_KEY);
-		unit.weight 				= new HackProofFloat(float.Parse(j.GetField("weight").ToString()), HACKPROOF_KEY);
+		unit.reproduct_speed 		= new HackProofFloat(float.Parse(j.GetField("reproduct_speed").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.walk_speed 			= new HackProofFloat(float.Parse(j.GetField("walk_speed").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.max_hp 				= new HackProofFloat(float.Parse(j.GetField("max_hp").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.attack 				= new HackProofFloat(float.Parse(j.GetField("attack").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.base_attack 			= new HackProofFloat(float.Parse(j.GetField("base_attack").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.attack_befor 			= new HackProofFloat(float.Parse(j.GetField("attack_befor").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.attack_speed 			= new HackProofFloat(float.Parse(j.GetField("attack_speed").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.attack_wait 			= new HackProofFloat(float.Parse(j.GetField("attack_wait").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.weight 				= new HackProofFloat(float.Parse(j.GetField("weight").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
 		unit.knock_back_number 		= new HackProofInt(int.Parse(j.GetField("knock_back_number").ToString()), HACKPROOF_KEY);
 		unit.knock_back_probability = new HackProofInt(int.Parse(j.GetField("knock_back_probability").ToString()), HACKPROOF_KEY);
-		unit.firing_range 			= new HackProofFloat(float.Parse(j.GetField("firing_range").ToString()), HACKPROOF_KEY);
-		unit.attack_range 			= new HackProofFloat(float.Parse(j.GetField("attack_range").ToString()), HACKPROOF_KEY);
+		unit.firing_range 			= new HackProofFloat(float.Parse(j.GetField("firing_range").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.attack_range 			= new HackProofFloat(float.Parse(j.GetField("attack_range").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
 		unit.move_attribute			= new HackProofInt(int.Parse(j.GetField("move_attribute").ToString()), HACKPROOF_KEY);
 		unit.attribute 				= new HackProofInt(int.Parse(j.GetField("attribute").ToString()), HACKPROOF_KEY);
-		unit.walk_anime_speed 		= float.Parse(j.GetField("walk_anime_speed").ToString());
-		unit.stance_anime_speed 	= float.Parse(j.GetField("stance_anime_speed").ToString());
-		unit.attack_anime_speed 	= float.Parse(j.GetField("attack_anime_speed").ToString());
+		unit.walk_anime_speed 		= float.Parse(j.GetField("walk_anime_speed").ToString(), CultureInfo.InvariantCulture);
+		unit.stance_anime_speed 	= float.Parse(j.GetField("stance_anime_speed").ToString(), CultureInfo.InvariantCulture);
+		unit.attack_anime_speed 	= float.Parse(j.GetField("attack_anime_speed").ToString(), CultureInfo.InvariantCulture);
 		unit.width 					= int.Parse(j.GetField("width").ToString());
 		unit.height 				= int.Parse(j.GetField("height").ToString());
 		unit.max_lv 				= new HackProofInt(int.Parse(j.GetField("max_lv").ToString()), HACKPROOF_KEY);
 		unit.exp_table_id 			= new HackProofInt(int.Parse(j.GetField("exp_table_id").ToString()), HACKPROOF_KEY);
-		unit.drop_money 			= new HackProofFloat(float.Parse(j.GetField("drop_money").ToString()), HACKPROOF_KEY);
+		unit.drop_money 			= new HackProofFloat(float.Parse(j.GetField("drop_money").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
 		
 		unit.lvup_cost 				= new HackProofInt(int.Parse(j.GetField("lvup_cost").ToString()), HACKPROOF_KEY);
-		unit.lvup_reproduct_speed 	= new HackProofFloat(float.Parse(j.GetField("lvup_reproduct_speed").ToString()), HACKPROOF_KEY);
-		unit.lvup_walk_speed 		= new HackProofFloat(float.Parse(j.GetField("lvup_walk_speed").ToString()), HACKPROOF_KEY);
-		unit.lvup_max_hp 			= new HackProofFloat(float.Parse(j.GetField("lvup_max_hp").ToString()), HACKPROOF_KEY);
-		unit.lvup_attack 			= new HackProofFloat(float.Parse(j.GetField("lvup_attack").ToString()), HACKPROOF_KEY);
-		unit.lvup_base_attack 		= new HackProofFloat(float.Parse(j.GetField("lvup_base_attack").ToString()), HACKPROOF_KEY);
-		unit.lvup_firing_range 		= new HackProofFloat(float.Parse(j.GetField("lvup_firing_range").ToString()), HACKPROOF_KEY);
-		unit.lvup_drop_money 		= new HackProofFloat(float.Parse(j.GetField("lvup_drop_money").ToString()), HACKPROOF_KEY);
+		unit.lvup_reproduct_speed 	= new HackProofFloat(float.Parse(j.GetField("lvup_reproduct_speed").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.lvup_walk_speed 		= new HackProofFloat(float.Parse(j.GetField("lvup_walk_speed").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.lvup_max_hp 			= new HackProofFloat(float.Parse(j.GetField("lvup_max_hp").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.lvup_attack 			= new HackProofFloat(float.Parse(j.GetField("lvup_attack").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.lvup_base_attack 		= new HackProofFloat(float.Parse(j.GetField("lvup_base_attack").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.lvup_firing_range 		= new HackProofFloat(float.Parse(j.GetField("lvup_firing_range").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
+		unit.lvup_drop_money 		= new HackProofFloat(float.Parse(j.GetField("lvup_drop_money").ToString(), CultureInfo.InvariantCulture), HACKPROOF_KEY);
 		unit.hp_star 				= int.Parse(j.GetField("hp_star").ToString());
 		unit.attack_star 			= int.Parse(j.GetField("attack_star").ToString());
 		unit.speed_star 			= int.Parse(j.GetField("speed_star").ToString());

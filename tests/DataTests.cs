@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text.Json.Nodes;
@@ -69,6 +70,20 @@ public class DataTests : GameTest
 		Assert.Equal(groups, UnitGroupData.Length);
 		Assert.Equal(voices, Voices.GetAll().Length);
 		Assert.Equal(300f, UnitBaseData.Get(0, 0).max_hp.Get());
+	}
+
+	[Fact]
+	public void UnitDecimalsReadTheSameWhereTheDecimalSeparatorIsAComma()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try {
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			Load("Title");
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
+		UnitBaseData.Data unit = UnitBaseData.Get(0, 0);
+		Assert.Equal((0.3f, 1.5f, 0.5f), (unit.attack_befor.Get(), unit.attack_speed.Get(), unit.attack_wait.Get()));
 	}
 
 	[Fact]

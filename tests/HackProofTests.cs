@@ -1,3 +1,4 @@
+using System;
 using System.Security;
 using Xunit;
 
@@ -47,5 +48,23 @@ public class HackProofTests
 
 		var untouched = new HackProofInt(5, "HackProofTests.OtherTag");
 		Assert.Equal(5, untouched.Get());
+	}
+
+	[Fact]
+	public void AValueNoLongerUsedIsFinalizedAndItsTagStillValidates()
+	{
+		var kept = new HackProofInt(3, "HackProofTests.Temporary");
+		WeakReference dropped = Temporary();
+		GC.Collect();
+		GC.WaitForPendingFinalizers();
+		GC.Collect();
+		Assert.False(dropped.IsAlive);
+		Assert.Equal(3, kept.Get());
+	}
+
+	/// <summary>A value used once and dropped, tracked until it is finalized and collected.</summary>
+	private static WeakReference Temporary()
+	{
+		return new WeakReference(new HackProofInt(4, "HackProofTests.Temporary"), true);
 	}
 }
