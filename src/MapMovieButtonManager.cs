@@ -249,12 +249,8 @@ public class MapMovieButtonManager : MonoBehaviour {
 			Debug.Log( "FinishedPlaying" );
 
 			AddStoreCoin();
-			SingletonMonoBehaviour<SoundManager>.Instance.playBgm( 2, 0.0f );
 		}
-		else {
-
-			SingletonMonoBehaviour<SoundManager>.Instance.playBgm( 2, 0.0f );
-		}
+		SingletonMonoBehaviour<SoundManager>.Instance.playBgm( 2, 0.0f );
 	}
 	void LoadAdCallback( bool success ) {
 
@@ -264,7 +260,8 @@ public class MapMovieButtonManager : MonoBehaviour {
 		} else {
 
 			Debug.Log( "FailedPlaying" );
-			SingletonMonoBehaviour<SoundManager>.Instance.playBgm( 2, 0.0f );
+			// No reward follows a failed load: the play ends as an unrewarded one does.
+			MovieRewardCallback( false );
 
 			var strings = GameStrings.GetInstance();
 			ModalMessage.Open(

@@ -251,14 +251,12 @@ public class RoomMovieButtonManager : MonoBehaviour
         {
             Debug.Log("FinishedPlaying");
             AddRareOden();
-
-            SingletonMonoBehaviour<SoundManager>.Instance.playBgm(2);
         }
         else
         {
             mbPlayEnd = true;
-            SingletonMonoBehaviour<SoundManager>.Instance.playBgm(2);
         }
+        SingletonMonoBehaviour<SoundManager>.Instance.playBgm(2);
     }
 
     /// <summary>
@@ -279,8 +277,7 @@ public class RoomMovieButtonManager : MonoBehaviour
             // A load failure shows an error modal and ends the play, so room input and the BGM
             // come back; the button stays hidden.
             Debug.Log("FailedPlaying");
-            mbPlayEnd = true;
-            SingletonMonoBehaviour<SoundManager>.Instance.playBgm(2);
+            MovieRewardCallback(false);
 
             GameStrings gs = GameStrings.GetInstance();
             ModalMessage.Open(
