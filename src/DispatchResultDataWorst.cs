@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// ディスパッチ結果（失敗）データ
+/// </summary>
+public class DispatchResultDataWorst
+{
+	private List<UnitDispatch> mUnitList = new List<UnitDispatch>();
+
+
+	/// <summary>
+	/// 失敗パターンリスト取得
+	/// </summary>
+	public List<StagingBase> GetList(HomeDispatch home, Transform[] unitParents, SunDispatch sun)
+	{
+		// Failure has a single scene, so there is no weighted pick.
+		return GetList1(home, unitParents, sun);
+	}
+
+	//優位郡
+	private List<StagingBase> GetList1(HomeDispatch home, Transform[] unitParents, SunDispatch sun)
+	{
+		List<StagingBase> list = new List<StagingBase>();
+		home.Init(1f);
+		RectTransform homeTrans = home.transform as RectTransform;
+		sun.Init(new Vector2(388f, 452f));
+
+		//ユニット生成
+		Vector2 pos = homeTrans.anchoredPosition;
+		pos.x = 1150f;
+		// A single unit is created, so mUnitList[0] below is that unit.
+		UnitData dataEnemy = GlobalData.Get().GetUnitData(235, 1);
+		dataEnemy.walk_speed.Set(100f);
+		dataEnemy.weight.Set(50f);
+		UnitDispatch enem = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0,unitParents.Length)], dataEnemy);
+		enem.SetScaleRate(0.5f);
+		mUnitList.Add(enem);
+
+		//家
+		StagingHome homeData = new StagingHome();
+		homeData.SetHome(home)
+			.SetData(9.5f);
+		list.Add(homeData);
+
+		//敵
+		StagingChara charaEnemy = new StagingChara();
+		// Shown at 2 seconds and hidden at 9.5, the same time as the home cue.
+		charaEnemy.SetUnit(mUnitList[0])
+			.SetData(2, StagingChara.eActionType.Disp, new int[]{ 1, })
+			.SetData(2, StagingChara.eActionType.Animation, new int[]{ 1, })
+			.SetData(9.5f, StagingChara.eActionType.Disp, new int[]{ 0, })
+			;
+		list.Add(charaEnemy);
+
+		//終わり
+		StagingEnd end = new StagingEnd();
+		// The failure scene ends at 12 seconds, earlier than the success scenes.
+		end.SetData(12);
+		list.Add(end);
+
+		return list;
+	}
+}
