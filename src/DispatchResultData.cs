@@ -2,7 +2,7 @@
 /// <summary>
 /// Outcome of the dispatch that just came back. The map sets it (Set) when a dispatch ends; the
 /// result scene and its end effect read it (Get). Until set, it is a success.
-/// (DispatchResultData.cs and DispatchResultData.2.cs hold the staging builders for each outcome.)
+/// (DispatchResultDataStart, Success, Great, Failure and Worst build the staging for each scene.)
 /// </summary>
 public class DispatchResultData {
 
