@@ -14,7 +14,7 @@ public class BattleProgressAlert : MonoBehaviour
 
     Action<float> update_function_;
 
-    float total_amimation_time_;
+    float total_animation_time_;
 
     static readonly float kBlinkOnDuration  = 0.1f;
     static readonly float kBlinkOffDuration = 0.2f;
@@ -25,7 +25,7 @@ public class BattleProgressAlert : MonoBehaviour
         // clears itself at the end of fade-out.
         if (update_function_ != null) { return; }
 
-        total_amimation_time_ = 0.0f;
+        total_animation_time_ = 0.0f;
         update_function_ = Update_BlinkOn;
     }
 
@@ -40,14 +40,14 @@ public class BattleProgressAlert : MonoBehaviour
     void Update_BlinkOn(float delta_time)
     {
         // Alpha ramps 0 to 1 over 0.1s; e.g. 0.05s elapsed gives alpha 0.5.
-        float alpha = Mathf.Min(total_amimation_time_ / kBlinkOnDuration, 1.0f);
+        float alpha = Mathf.Min(total_animation_time_ / kBlinkOnDuration, 1.0f);
         UpdateImageAlpha(alpha);
 
-        total_amimation_time_ += delta_time;
+        total_animation_time_ += delta_time;
 
-        if (kBlinkOnDuration <= total_amimation_time_)
+        if (kBlinkOnDuration <= total_animation_time_)
         {
-            total_amimation_time_ = 0.0f;
+            total_animation_time_ = 0.0f;
             // Applies the first fade-out frame at once so full alpha is not held for an extra
             // frame.
             Update_BlinkOff(0.0f);
@@ -58,12 +58,12 @@ public class BattleProgressAlert : MonoBehaviour
 
     void Update_BlinkOff(float delta_time)
     {
-        float alpha = Mathf.Max(1.0f - (total_amimation_time_ / kBlinkOffDuration), 0.0f);
+        float alpha = Mathf.Max(1.0f - (total_animation_time_ / kBlinkOffDuration), 0.0f);
         UpdateImageAlpha(alpha);
 
-        total_amimation_time_ += delta_time;
+        total_animation_time_ += delta_time;
 
-        if (kBlinkOffDuration <= total_amimation_time_)
+        if (kBlinkOffDuration <= total_animation_time_)
         {
             // Forces alpha to exactly 0 because the last fade-out step can leave it slightly above
             // zero.

@@ -218,13 +218,13 @@ public class BattleSortieCell : MonoBehaviour
         sortie_id = int.Parse(s.GetField("sid").print());
 
         Button button = GetComponentInChildren<Button>();
-        Image text = button.transform.GetComponent<Image>();
+        Image image = button.transform.GetComponent<Image>();
         if (unit_id < 0)
         {
             button.interactable = false;
             selectable_attack_type_.interactable = false;
 
-            text.sprite =
+            image.sprite =
                 SpriteManager.GetSprite(SpriteManager.Atlas.CharaCircle, "chara_none_c", "_1_1");
         }
         else
@@ -240,7 +240,7 @@ public class BattleSortieCell : MonoBehaviour
             
             // Portrait name uses kind+1 and a three-digit id+1; e.g. kind 0, id 4 gives
             // "chara_1005_c" in sheet "_1_1", with one sheet per 100 ids.
-            text.sprite =
+            image.sprite =
                 SpriteManager.GetSprite(
                     SpriteManager.Atlas.CharaCircle, "chara_" + (kind + 1) + (unit_id + 1).ToString("D3") + "_c", "_" + (kind + 1) + "_" + (unit_id / 100 + 1));
         }

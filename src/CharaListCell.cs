@@ -11,7 +11,7 @@ public class CharaListCell : MonoBehaviour {
 	/// not clickable.
 	/// </summary>
 	public bool SetData( int unit_id, int kind ){
-		bool furnishings = true;
+		bool isOpen = true;
 		Image _image = charaListButton.GetComponent<Image>();
 		// Example: kind 0, unit_id 4 gives "chara_1005_l". D3 pads the unit number to three
 		// digits.
@@ -24,14 +24,14 @@ public class CharaListCell : MonoBehaviour {
 		if (GlobalData.Get ().UnitOpenFlag (unit_id, kind)) {
 			this.lockImage.gameObject.SetActive (false);
 			this.charaListButton.interactable = true;
-			furnishings = true;
+			isOpen = true;
 		} else {
 			this.lockImage.gameObject.SetActive (true);
 			this.charaListButton.interactable = false;
-			furnishings = false;
+			isOpen = false;
 		}
 
 
-		return furnishings;
+		return isOpen;
 	}
 }

@@ -144,17 +144,17 @@ public class DamageEffectObject : MonoBehaviour
     /// </summary>
     public static DamageEffectObject createObject(Vector2 _v2, Transform _parent, int _kind, int _autoDead = 1)
     {
-        GameObject father = AssetManager.instance.GetAssetFromBundle<GameObject>("Prefabs/Battle/DamageEffectObject");
-        GameObject go = Instantiate<GameObject>(father);
+        GameObject prefab = AssetManager.instance.GetAssetFromBundle<GameObject>("Prefabs/Battle/DamageEffectObject");
+        GameObject go = Instantiate<GameObject>(prefab);
         go.transform.SetParent(_parent);
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
         go.GetComponent<RectTransform>().anchoredPosition = _v2;
-        DamageEffectObject tmp_delectife = go.GetComponent<DamageEffectObject>();
-        tmp_delectife.kind = _kind;
-        tmp_delectife.autoDead = _autoDead;
+        DamageEffectObject effect = go.GetComponent<DamageEffectObject>();
+        effect.kind = _kind;
+        effect.autoDead = _autoDead;
 
-        return tmp_delectife;
+        return effect;
     }
     /// <summary>
     /// Turning autoDead on after the animation has ended destroys the object at once, because

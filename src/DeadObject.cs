@@ -67,15 +67,15 @@ public class DeadObject : MonoBehaviour
 
     public static DeadObject createObject(Vector2 _v, Transform _parent,int affiliat)
     {
-        GameObject father = AssetManager.instance.GetAssetFromBundle<GameObject>("Prefabs/Battle/DeadObject");
-        GameObject go = Instantiate(father);
+        GameObject prefab = AssetManager.instance.GetAssetFromBundle<GameObject>("Prefabs/Battle/DeadObject");
+        GameObject go = Instantiate(prefab);
         go.transform.SetParent(_parent);
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one* 0.8f;
         go.GetComponent<RectTransform>().anchoredPosition = _v;
-        DeadObject tmp_delectife = go.GetComponent<DeadObject>();
-        tmp_delectife.affiliat = affiliat;
+        DeadObject deadObject = go.GetComponent<DeadObject>();
+        deadObject.affiliat = affiliat;
 
-        return tmp_delectife;
+        return deadObject;
     }
 }

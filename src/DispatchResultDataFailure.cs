@@ -29,28 +29,28 @@ public class DispatchResultDataFailure
     {
         // Weights for the five failure variants, in GetList1..GetList5 order; they sum to 10000,
         // so the first is picked about 40% of the time and the last two about 10% each.
-        int[] listNo = new int[] { 4000, 2000, 2000, 1000, 1000 };
+        int[] percent = new int[] { 4000, 2000, 2000, 1000, 1000 };
         int total = 0;
-        for (int i1 = 0; i1 < listNo.Length; i1++)
+        for (int i = 0; i < percent.Length; i++)
         {
-            total += listNo[i1];
+            total += percent[i];
         }
         // The int overload of Random.Range excludes the maximum, so randomNum is 0..9999.
         int randomNum = UnityEngine.Random.Range(0, total);
 
         // Walks the buckets, subtracting each weight until the remainder fits. For example, 4500
         // is above 4000, leaving 500, which is under 2000, so GetList2 is chosen.
-        for (int i2 = 0; i2 < listNo.Length; i2++)
+        for (int i = 0; i < percent.Length; i++)
         {
-            if (randomNum < listNo[i2])
+            if (randomNum < percent[i])
             {
-                if (i2 == 0) { return GetList1(home, unitParents, sun, animator); }
-                if (i2 == 1) { return GetList2(home, unitParents, sun, animator); }
-                if (i2 == 2) { return GetList3(home, unitParents, sun, animator); }
-                if (i2 == 3) { return GetList4(home, unitParents, sun, animator); }
-                if (i2 == 4) { return GetList5(home, unitParents, sun, animator); }
+                if (i == 0) { return GetList1(home, unitParents, sun, animator); }
+                if (i == 1) { return GetList2(home, unitParents, sun, animator); }
+                if (i == 2) { return GetList3(home, unitParents, sun, animator); }
+                if (i == 3) { return GetList4(home, unitParents, sun, animator); }
+                if (i == 4) { return GetList5(home, unitParents, sun, animator); }
             }
-            randomNum -= listNo[i2];
+            randomNum -= percent[i];
         }
 
         // Reached only if the weights stop covering the range drawn above. With the current table

@@ -69,12 +69,12 @@ public class DispatchResultDataStart
         };
         for (int i = 0; i < charaNum; i++)
         {
-            int[] list2 = idLists[i];
+            int[] voiceIds = idLists[i];
             //-------------------------------------------------------キャラの処理
             StagingChara stageChara = new StagingChara().
                 SetUnit(mUnitList[i]).
                 SetData(1.0f * i, StagingChara.eActionType.Disp, new int[] { 1 }).
-                SetData(1.0f * i, StagingChara.eActionType.Voice, new int[] { list2[UnityEngine.Random.Range(0, list2.Length)] }).
+                SetData(1.0f * i, StagingChara.eActionType.Voice, new int[] { voiceIds[UnityEngine.Random.Range(0, voiceIds.Length)] }).
                 SetData(1.0f * i + Random.Range(1f, 6f), StagingChara.eActionType.Emotion, new int[] { Random.Range(17, 20) }).
 
                 SetData(1.0f * i, StagingChara.eActionType.Animation, new int[] { 1 });

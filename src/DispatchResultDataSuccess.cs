@@ -135,9 +135,9 @@ public class DispatchResultDataSuccess
 		UnitData dataEnemy = GlobalData.Get().GetUnitData(6, 2);
 		dataEnemy.walk_speed.Set(100f);
 		dataEnemy.weight.Set(50f);
-		UnitDispatch enem = UnitDispatch.CreateObjectInit(new Vector2(0f, pos.y), unitParents[0], dataEnemy);
-		enem.SetScaleRate(0.5f);
-		mUnitList.Add(enem);
+		UnitDispatch enemy = UnitDispatch.CreateObjectInit(new Vector2(0f, pos.y), unitParents[0], dataEnemy);
+		enemy.SetScaleRate(0.5f);
+		mUnitList.Add(enemy);
 
 		//家
 		StagingHome homeData = new StagingHome();

@@ -33,9 +33,9 @@ public class DispatchResultDataWorst
 		UnitData dataEnemy = GlobalData.Get().GetUnitData(235, 1);
 		dataEnemy.walk_speed.Set(100f);
 		dataEnemy.weight.Set(50f);
-		UnitDispatch enem = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0,unitParents.Length)], dataEnemy);
-		enem.SetScaleRate(0.5f);
-		mUnitList.Add(enem);
+		UnitDispatch enemy = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0,unitParents.Length)], dataEnemy);
+		enemy.SetScaleRate(0.5f);
+		mUnitList.Add(enemy);
 
 		//家
 		StagingHome homeData = new StagingHome();

@@ -59,23 +59,23 @@ public class DispatchResultEndEffect : MonoBehaviour
 		Init();
 
 		//表示物
-		string thName = string.Empty;
+		string resultName = string.Empty;
 		float delay = 0f;
 		if(data.IsSuccess())
 		{
 			loseBack.SetActive(false);
-			thName = "success";
+			resultName = "success";
 			flash.gameObject.SetActive(true);
 		}
 		else if(data.IsGreat())
 		{
 			loseBack.SetActive(false);
-			thName = "greatsuccess";
+			resultName = "greatsuccess";
 			flash.gameObject.SetActive(true);
 		}
 		else if(data.IsFailure())
 		{
-			thName = "failure";
+			resultName = "failure";
 			flash.gameObject.SetActive(false);
 			var trans = loseBack.GetComponent<RectTransform>();
 			// The lose backdrop starts 370 up and slides to the centre over 1 second, so the text
@@ -87,7 +87,7 @@ public class DispatchResultEndEffect : MonoBehaviour
 		}
 		else
 		{
-			thName = "ebacle";
+			resultName = "ebacle";
 			flash.gameObject.SetActive(false);
 			var trans = loseBack.GetComponent<RectTransform>();
 			trans.anchoredPosition = new Vector2(0f, 370f);
@@ -101,16 +101,16 @@ public class DispatchResultEndEffect : MonoBehaviour
 		{
 			var image1 = word1.GetComponent<Image>();
 			// Sprite names are built as the result name plus "_text_01" or "_text_02".
-			image1.sprite = SpriteManager.GetSprite(SpriteManager.Atlas.Mission, thName+ "_text_01", "/dispatch_result");
+			image1.sprite = SpriteManager.GetSprite(SpriteManager.Atlas.Mission, resultName+ "_text_01", "/dispatch_result");
 			image1.SetNativeSize();
 			var image2 = word2.GetComponent<Image>();
-			image2.sprite = SpriteManager.GetSprite(SpriteManager.Atlas.Mission, thName+ "_text_02", "/dispatch_result");
+			image2.sprite = SpriteManager.GetSprite(SpriteManager.Atlas.Mission, resultName+ "_text_02", "/dispatch_result");
 			image2.SetNativeSize();
 		}
 		else
 		{
 			var image1 = word1.GetComponent<Image>();
-			image1.sprite = SpriteManager.GetSprite(SpriteManager.Atlas.Mission, thName+ "_text_01", "/dispatch_result");
+			image1.sprite = SpriteManager.GetSprite(SpriteManager.Atlas.Mission, resultName+ "_text_01", "/dispatch_result");
 			image1.SetNativeSize();
 		}
 
@@ -127,19 +127,19 @@ public class DispatchResultEndEffect : MonoBehaviour
 	{
 		// Leftover MyTween components from an earlier run are removed so the pulse loop does not
 		// continue on replay; Destroy takes effect at the end of the frame.
-		MyTween drag = null;
+		MyTween tween = null;
 
 		//Word1
-		drag = word1.GetComponent<MyTween>();
-		if(drag != null)Destroy(drag);
+		tween = word1.GetComponent<MyTween>();
+		if(tween != null)Destroy(tween);
 
 		//Word2
-		drag = word2.GetComponent<MyTween>();
-		if(drag != null)Destroy(drag);
+		tween = word2.GetComponent<MyTween>();
+		if(tween != null)Destroy(tween);
 
 		//Word3
-		drag = word3.GetComponent<MyTween>();
-		if(drag != null)Destroy(drag);
+		tween = word3.GetComponent<MyTween>();
+		if(tween != null)Destroy(tween);
 
 		//Word2
 		if(isWord2)

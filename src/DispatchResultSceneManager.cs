@@ -26,7 +26,7 @@ public class DispatchResultSceneManager : MonoBehaviour
     /// Phase counter for Update. 0 ticks the staging list. 1 starts the end effect or leaves for
     /// the map. 2 waits for a tap. 3 opens the modal. 4 and above do nothing more.
     /// </summary>
-    private int mbStagingEndState;
+    private int mStagingEndState;
     private List<StagingBase> mStagingList = new List<StagingBase>();
 
     public void Start()
@@ -36,7 +36,7 @@ public class DispatchResultSceneManager : MonoBehaviour
         // effectPanel.
         GlobalData.Get().effectPanel = mEffectPanel;
 
-        mbStagingEndState = 0;
+        mStagingEndState = 0;
 
         // The background and the staging list both branch on dispatchResultEndFlag, so it has to
         // be set before this scene starts.
@@ -54,7 +54,7 @@ public class DispatchResultSceneManager : MonoBehaviour
             return;
         }
 
-        if (mbStagingEndState == 0)
+        if (mStagingEndState == 0)
         {
             // Starts true, so an empty staging list moves to phase 1 on the first frame.
             bool isEnd = true;
@@ -73,10 +73,10 @@ public class DispatchResultSceneManager : MonoBehaviour
 
             if (isEnd == true)
             {
-                ++mbStagingEndState;
+                ++mStagingEndState;
             }
         }
-        else if (mbStagingEndState == 1)
+        else if (mStagingEndState == 1)
         {
             // A departure (flag false) has no outcome to show, so it returns straight to the map.
             // A return plays the outcome sound and the end effect.
@@ -97,7 +97,7 @@ public class DispatchResultSceneManager : MonoBehaviour
                 SoundManager.Instance.playBgm(2, 7f);
                 mEndEffect.gameObject.SetActive(true);
                 mEndEffect.EffectStart();
-                ++mbStagingEndState;
+                ++mStagingEndState;
             }
             else
             {
@@ -105,16 +105,16 @@ public class DispatchResultSceneManager : MonoBehaviour
                 SceneTransition.Instance.LoadLevel("Map");
             }
         }
-        else if (mbStagingEndState == 2)
+        else if (mStagingEndState == 2)
         {
             // The end words stay on screen until a Fire1 press.
             if (Input.GetButtonDown("Fire1"))
             {
                 mEndEffect.HideWords();
-                ++mbStagingEndState;
+                ++mStagingEndState;
             }
         }
-        else if (mbStagingEndState == 3)
+        else if (mStagingEndState == 3)
         {
             // Phase 3 lasts one frame. The increment below makes sure the modal is opened only
             // once.
@@ -130,7 +130,7 @@ public class DispatchResultSceneManager : MonoBehaviour
                 GlobalData.Get().dispatchResultEndFlag = false;
                 SceneTransition.Instance.LoadLevel("Map");
             }, null);
-            ++mbStagingEndState;
+            ++mStagingEndState;
         }
     }
 

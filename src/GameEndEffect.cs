@@ -18,7 +18,7 @@ public class GameEndEffect : MonoBehaviour
     float time;
     float flashTimer;
     int flashCounter;
-    MyTween word2Tween;
+    MyTween wordLastTween;
 
     /// <summary>
     /// Returns the time until the first word starts plus 0.5s; a loss waits 1s while its backdrop
@@ -28,7 +28,7 @@ public class GameEndEffect : MonoBehaviour
     {
         Init();
         string text = string.Empty;
-        float time = 0f;
+        float delay = 0f;
         if (GlobalData.Get().game_result_flag == 1)
         {
             loseBack.SetActive(false);
@@ -41,7 +41,7 @@ public class GameEndEffect : MonoBehaviour
             loseBack.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 370f);
             loseBack.SetActive(true);
             MyTween.Add(loseBack, 1f).Move2D(Vector2.zero);
-            time = 1f;
+            delay = 1f;
         }
         word1.GetComponent<Image>().sprite = SpriteManager.GetSprite(SpriteManager.Atlas.BattleEffect, text + "_text_01");
         word2.GetComponent<Image>().sprite = SpriteManager.GetSprite(SpriteManager.Atlas.BattleEffect, text + "_text_02");
@@ -51,8 +51,8 @@ public class GameEndEffect : MonoBehaviour
         if (word4 != null)
 			word4.GetComponent<Image>().sprite = SpriteManager.GetSprite(SpriteManager.Atlas.BattleEffect, text + "_text_04");
 
-        Invoke("Word1Animation", time);
-		return ( time + 0.5f );
+        Invoke("Word1Animation", delay);
+		return ( delay + 0.5f );
     }
 
     /// <summary>
@@ -117,9 +117,9 @@ public class GameEndEffect : MonoBehaviour
         Vector3 v = word4.transform.localScale;
         word4.transform.localScale = v * 2;
         word4.SetActive(true);
-        // word2Tween holds word4's tween; Update waits for it to finish before starting the
+        // wordLastTween holds word4's tween; Update waits for it to finish before starting the
         // looping pulses.
-        word2Tween = MyTween.Add(word4, 0.2f).Scale(v);
+        wordLastTween = MyTween.Add(word4, 0.2f).Scale(v);
     }
 
     void Update()
@@ -142,9 +142,9 @@ public class GameEndEffect : MonoBehaviour
                 flashCounter = 0;
             }
         }
-        if ((word2Tween != null) && (word2Tween.enabled == false))
+        if ((wordLastTween != null) && (wordLastTween.enabled == false))
         {
-            word2Tween = null;
+            wordLastTween = null;
             MyTween.Add(word1, 0.5f, 0f, MyTween.Loop.PING_PONG_LOOP).Scale(Vector3.one * 1.5f);
             MyTween.Add(word2, 0.5f, 0f, MyTween.Loop.PING_PONG_LOOP).Scale(Vector3.one * 1.5f);
             if (word3 != null)
@@ -174,10 +174,10 @@ public class GameEndEffect : MonoBehaviour
         obj.transform.SetParent(back);
         obj.transform.localScale = Vector3.one * size;
 
-        RectTransform rectTransForm = obj.GetComponent<RectTransform>();
-        rectTransForm.pivot = Vector2.zero;
+        RectTransform rectTrans = obj.GetComponent<RectTransform>();
+        rectTrans.pivot = Vector2.zero;
 
-        rectTransForm.anchoredPosition = new Vector2(anchorX, 128);
+        rectTrans.anchoredPosition = new Vector2(anchorX, 128);
     }
     /// <summary>
     /// All four words are assumed to be set here, unlike the null checks elsewhere.

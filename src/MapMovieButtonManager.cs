@@ -45,15 +45,15 @@ public class MapMovieButtonManager : MonoBehaviour {
 			obj = new GameObject( objectName );
 		}
 
-		MapMovieButtonManager com = obj.GetComponent<MapMovieButtonManager>();
+		MapMovieButtonManager manager = obj.GetComponent<MapMovieButtonManager>();
 
-		if( com == null ){
-			com = obj.AddComponent<MapMovieButtonManager>();
+		if( manager == null ){
+			manager = obj.AddComponent<MapMovieButtonManager>();
 		}
 
-		com.Init(parentTrans, movieButton);
+		manager.Init(parentTrans, movieButton);
 
-		return( com );
+		return( manager );
 	}
 
 	public void Init( Transform parentTrans, GameObject movieButton ){
@@ -206,7 +206,7 @@ public class MapMovieButtonManager : MonoBehaviour {
 			
 			LoadAdCallback,
 			MovieRewardCallback,
-			MovieAddStarts
+			MovieAdStarts
 		);
 
 		if( com.adjust.sdk.Adjust.isEnabled() ) {
@@ -223,7 +223,7 @@ public class MapMovieButtonManager : MonoBehaviour {
 		BindingMetaps.sendEvent("MovieAdPlayStart", "GetDiamond", 1);
 	}
 
-	void MovieAddStarts() {
+	void MovieAdStarts() {
 
 		SingletonMonoBehaviour<SoundManager>.Instance.stopBgm();
 
@@ -367,13 +367,13 @@ public class MapMovieButtonManager : MonoBehaviour {
 				GlobalData gd = GlobalData.Get();
 				// Remaining views = limit - count. For example, 5 - 3 = 2 remaining; 0 or less
 				// uses the "max reached" message.
-				int canCount = gd.movie_reward_day_limit - gd.movie_reward_user_count;
+				int remainingCount = gd.movie_reward_day_limit - gd.movie_reward_user_count;
 
 				var strings = GameStrings.GetInstance();
 				string title = strings.GetString( "MOVIE_REWARD_STORECOIN_SUCCESS_TITLE", rewardCoin );
 				string msg;
 
-				if ( canCount <= 0 ) {
+				if ( remainingCount <= 0 ) {
 
 					msg = strings.GetString(
 						"MOVIE_REWARD_STORECOIN_SUCCESS_MAX_MESSAGE",
@@ -386,7 +386,7 @@ public class MapMovieButtonManager : MonoBehaviour {
 					msg = strings.GetString(
 						"MOVIE_REWARD_STORECOIN_SUCCESS_MESSAGE",
 						gd.movie_reward_day_limit,
-						canCount
+						remainingCount
 					);
 				}
 

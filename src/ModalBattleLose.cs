@@ -69,9 +69,9 @@ public class ModalBattleLose : ModalBase
 	{
 		if (GlobalData.Get().getStoreCoin() != have_store_coin)
 		{
-			GameStrings instance = GameStrings.GetInstance();
+			GameStrings strings = GameStrings.GetInstance();
 			have_store_coin = GlobalData.Get().getStoreCoin();
-			haveStoreCoin.text = instance.GetString("HAVING_DIAMOND_COUNTS", have_store_coin);
+			haveStoreCoin.text = strings.GetString("HAVING_DIAMOND_COUNTS", have_store_coin);
 		}
 		base.Update();
 	}
@@ -90,10 +90,10 @@ public class ModalBattleLose : ModalBase
 		}
 		else
 		{
-			GameStrings instance = GameStrings.GetInstance();
+			GameStrings strings = GameStrings.GetInstance();
 			cost = GlobalData.Get().CONTINUE_COST;
 			have_store_coin = GlobalData.Get().getStoreCoin();
-			haveStoreCoin.text = instance.GetString("HAVING_DIAMOND_COUNTS", have_store_coin);
+			haveStoreCoin.text = strings.GetString("HAVING_DIAMOND_COUNTS", have_store_coin);
 		}
 		if (GlobalData.Get().effect_switch == 1)
 		{
@@ -163,7 +163,7 @@ public class ModalBattleLose : ModalBase
 	private void SendResult()
 	{
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		string empty = string.Empty;
+		string sortieUnit = string.Empty;
 		dictionary.Add("use_item", GlobalData.Get().GetUseBattleItemList());
 		dictionary.Add("event_id", GlobalData.Get().eventId.ToString());
 		dictionary.Add("chapter_id", (GlobalData.Get().chapterId + 1).ToString());
@@ -172,19 +172,19 @@ public class ModalBattleLose : ModalBase
 		dictionary.Add("clear_time", ((int)GlobalData.Get().clear_time).ToString());
 		// Builds a JSON array by hand. Negative ids mark empty slots and are skipped; ids and
 		// kinds are sent one-based, e.g. unit 4 kind 0 becomes {"unit_id":"5","kind":"1"}.
-		empty = "[";
+		sortieUnit = "[";
 		for (int i = 0; i < GlobalData.Get().sortie_unit_id.Count; i++)
 		{
 			if (GlobalData.Get().sortie_unit_id[i] >= 0)
 			{
-				string text = empty;
-				empty = text + "{\"unit_id\":\"" + (GlobalData.Get().sortie_unit_id[i] + 1) + "\",\"kind\":\"" + (GlobalData.Get().sortie_unit_kind[i] + 1) + "\"},";
+				string text = sortieUnit;
+				sortieUnit = text + "{\"unit_id\":\"" + (GlobalData.Get().sortie_unit_id[i] + 1) + "\",\"kind\":\"" + (GlobalData.Get().sortie_unit_kind[i] + 1) + "\"},";
 			}
 		}
 		// Drops the trailing comma. If no slot qualifies it removes the opening bracket instead,
 		// giving "]".
-		empty = empty.Remove(empty.Length - 1) + "]";
-		dictionary.Add("sortie_unit", empty);
+		sortieUnit = sortieUnit.Remove(sortieUnit.Length - 1) + "]";
+		dictionary.Add("sortie_unit", sortieUnit);
 		string api = string.Empty;
 		if (GlobalData.Get().eventId > 0)
 		{
@@ -203,9 +203,9 @@ public class ModalBattleLose : ModalBase
 		// Keys are copied first because assigning through the indexer while enumerating Keys would
 		// invalidate the enumerator.
 		List<int> list = new List<int>(GlobalData.Get().use_item_flag.Keys);
-		foreach (int item2 in list)
+		foreach (int itemId in list)
 		{
-			GlobalData.Get().use_item_flag[item2] = false;
+			GlobalData.Get().use_item_flag[itemId] = false;
 		}
 	}
 
@@ -255,11 +255,11 @@ public class ModalBattleLose : ModalBase
 		Debug.Log("ViewMovieAd");
 		SingletonMonoBehaviour<SoundManager>.Instance.stopBgm();
 		// ShowAd is given a load callback, a reward callback and a start callback; analytics are
-		// sent again from MovieAddStarts.
-		AppLovinHelper.ShowAd(LoadAdCallback, MovieRewardCallback, MovieAddStarts);
+		// sent again from MovieAdStarts.
+		AppLovinHelper.ShowAd(LoadAdCallback, MovieRewardCallback, MovieAdStarts);
 	}
 
-	private void MovieAddStarts()
+	private void MovieAdStarts()
 	{
 		SingletonMonoBehaviour<SoundManager>.Instance.stopBgm();
 		if (Adjust.isEnabled())
@@ -315,8 +315,8 @@ public class ModalBattleLose : ModalBase
 		// A failed load releases tapContinue so the player can retry or pay instead.
 		if (!success)
 		{
-			GameStrings instance = GameStrings.GetInstance();
-			ModalMessage.Open(instance.GetString("ERROR_COULDNT_LOAD_AD_TITLE"), instance.GetString("ERROR_COULDNT_LOAD_AD_MESSAGE"));
+			GameStrings strings = GameStrings.GetInstance();
+			ModalMessage.Open(strings.GetString("ERROR_COULDNT_LOAD_AD_TITLE"), strings.GetString("ERROR_COULDNT_LOAD_AD_MESSAGE"));
 			tapContinue = false;
 		}
 	}
@@ -363,8 +363,8 @@ public class ModalBattleLose : ModalBase
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.FailedPlaying:
 		{
 			Debug.Log("FailedPlaying");
-			GameStrings instance = GameStrings.GetInstance();
-			ModalMessage.Open(instance.GetString("ERROR_DEFAULT_TITLE"), instance.GetString("DEBUG_MOVIE_AD_FAIL_TITLE"));
+			GameStrings strings = GameStrings.GetInstance();
+			ModalMessage.Open(strings.GetString("ERROR_DEFAULT_TITLE"), strings.GetString("DEBUG_MOVIE_AD_FAIL_TITLE"));
 			tapContinue = false;
 			if (GlobalData.Get().gaObj != null)
 			{
@@ -372,8 +372,8 @@ public class ModalBattleLose : ModalBase
 			}
 			if (Adjust.isEnabled())
 			{
-				AdjustEvent adjustEvent2 = new AdjustEvent("ADJUST_AD_FAILED_EVENT_TOKEN");
-				Adjust.trackEvent(adjustEvent2);
+				AdjustEvent adjustEvent = new AdjustEvent("ADJUST_AD_FAILED_EVENT_TOKEN");
+				Adjust.trackEvent(adjustEvent);
 			}
 			break;
 		}

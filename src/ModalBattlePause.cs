@@ -31,8 +31,8 @@ public class ModalBattlePause : ModalBase
 
 	public void TouchBattleFailed()
 	{
-		GameStrings instance = GameStrings.GetInstance();
-		ModalSelectYesNo.Open(instance.GetString("BATTLE_INTERRUPT_TITLE"), instance.GetString("BATTLE_INTERRUPT_MESSAGE"), MoveToMap, null, true, base.gameObject);
+		GameStrings strings = GameStrings.GetInstance();
+		ModalSelectYesNo.Open(strings.GetString("BATTLE_INTERRUPT_TITLE"), strings.GetString("BATTLE_INTERRUPT_MESSAGE"), MoveToMap, null, true, base.gameObject);
 	}
 
 	/// <summary>
@@ -76,17 +76,17 @@ public class ModalBattlePause : ModalBase
 		// Result 2 marks a battle given up from pause.
 		dictionary.Add("result", 2.ToString());
 		dictionary.Add("clear_time", ((int)GlobalData.Get().clear_time).ToString());
-		string text = "[";
+		string sortieUnit = "[";
 		for (int i = 0; i < GlobalData.Get().sortie_unit_id.Count; i++)
 		{
 			if (GlobalData.Get().sortie_unit_id[i] >= 0)
 			{
-				string text2 = text;
-				text = text2 + "{\"unit_id\":\"" + (GlobalData.Get().sortie_unit_id[i] + 1) + "\",\"kind\":\"" + (GlobalData.Get().sortie_unit_kind[i] + 1) + "\"},";
+				string text2 = sortieUnit;
+				sortieUnit = text2 + "{\"unit_id\":\"" + (GlobalData.Get().sortie_unit_id[i] + 1) + "\",\"kind\":\"" + (GlobalData.Get().sortie_unit_kind[i] + 1) + "\"},";
 			}
 		}
-		text = text.Remove(text.Length - 1) + "]";
-		dictionary.Add("sortie_unit", text);
+		sortieUnit = sortieUnit.Remove(sortieUnit.Length - 1) + "]";
+		dictionary.Add("sortie_unit", sortieUnit);
 		string api = string.Empty;
 		if (GlobalData.Get().eventId > 0)
 		{

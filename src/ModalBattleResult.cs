@@ -542,7 +542,7 @@ public class ModalBattleResult : ModalBase
 		AppLovinHelper.ShowAd(
 			LoadAdCallback,
 			MovieRewardCallback,
-			MovieAddStarts
+			MovieAdStarts
 		);
 		if(com.adjust.sdk.Adjust.isEnabled())
 		{
@@ -556,7 +556,7 @@ public class ModalBattleResult : ModalBase
 		}
 		BindingMetaps.sendEvent( "MovieAdPlayStart", "WinGetCoin", 1 );	
 	}	
-	private void MovieAddStarts() {
+	private void MovieAdStarts() {
 		Debug.Log("ViewMovieAd");
 		SoundManager.Instance.stopBgm();
 		if(com.adjust.sdk.Adjust.isEnabled())

@@ -199,7 +199,7 @@ public class RoomMovieButtonManager : MonoBehaviour
         SingletonMonoBehaviour<SoundManager>.Instance.stopBgm();
         // The ad start callback fires the same BGM stop and tracking events again, so a started ad
         // may log them twice.
-        AppLovinHelper.ShowAd(LoadAdCallback, MovieRewardCallback, MovieAddStarts);
+        AppLovinHelper.ShowAd(LoadAdCallback, MovieRewardCallback, MovieAdStarts);
         if( Adjust.isEnabled() ) {
             AdjustEvent adjustEvent = new AdjustEvent("cc4jja");
             Adjust.trackEvent(adjustEvent);
@@ -218,7 +218,7 @@ public class RoomMovieButtonManager : MonoBehaviour
     /// <summary>
     /// 動画広告再生開始時.
     /// </summary>
-    private void MovieAddStarts()
+    private void MovieAdStarts()
     {
         SingletonMonoBehaviour<SoundManager>.Instance.stopBgm();
         if (Adjust.isEnabled())
@@ -385,12 +385,12 @@ public class RoomMovieButtonManager : MonoBehaviour
 			GlobalData gd = GlobalData.Get();
 			// Remaining views today; e.g. day_limit 5, user_count 5 gives 0 and the "max reached"
 			// message.
-			int no = gd.room_movie_data.day_limit - gd.room_movie_data.user_count;
+			int remainingCount = gd.room_movie_data.day_limit - gd.room_movie_data.user_count;
 
 			GameStrings gs = GameStrings.GetInstance();
 			string title = gs.GetString("ROOM_MOVIE_REWARD_STORECOIN_SUCCESS_TITLE", amount);
 			string text;
-			if(no <= 0)
+			if(remainingCount <= 0)
 			{
 				text = gs.GetString
 				(
@@ -404,7 +404,7 @@ public class RoomMovieButtonManager : MonoBehaviour
 				(
 					"ROOM_MOVIE_REWARD_STORECOIN_SUCCESS_MESSAGE",
 					gd.room_movie_data.day_limit,
-					no
+					remainingCount
 				);
 			}
 			ModalMessage.Open(title, text);

@@ -34,31 +34,31 @@ public class SpriteReferenceSerializer : MonoBehaviour
 
         // Without an '@' the split has one element and indexing [1] below throws.
         var l_stringArray = ExpectSpriteName.Split('@');
-        string l_stringBuilder = l_stringArray[0];
+        string l_atlasPath = l_stringArray[0];
 
         // Only the first '/' is stripped, so "Sprites/ui/icon@atlas" keeps "ui/icon" here.
         if (l_stringArray[0].Contains("sprites/") || l_stringArray[0].Contains("Sprites/"))
         {
             // Removing textures folder path
-            l_stringBuilder = l_stringBuilder.Remove(0, l_stringArray[0].IndexOf("/") + 1);
+            l_atlasPath = l_atlasPath.Remove(0, l_stringArray[0].IndexOf("/") + 1);
         }
 
         // Keeps the folder up to and including the last '/'; "ui/icon" becomes "ui/", a bare name
         // becomes empty. With "ui/icon@atlas" the path ends up "ui/atlas".
-        if (l_stringBuilder.Contains("/"))
+        if (l_atlasPath.Contains("/"))
         {
             // Removing sprite name
-            l_stringBuilder = l_stringBuilder.Remove(l_stringBuilder.LastIndexOf("/") + 1);
+            l_atlasPath = l_atlasPath.Remove(l_atlasPath.LastIndexOf("/") + 1);
         }
         else
         {
-            l_stringBuilder = string.Empty;
+            l_atlasPath = string.Empty;
         }
 
-        l_stringBuilder += l_stringArray[1];
+        l_atlasPath += l_stringArray[1];
 
         string l_spriteName = l_stringArray[0].Substring(l_stringArray[0].LastIndexOf("/") + 1);
 
-        mImage.sprite = SpriteManager.GetSprite(SpriteManager.Atlas.None, l_spriteName, l_stringBuilder);
+        mImage.sprite = SpriteManager.GetSprite(SpriteManager.Atlas.None, l_spriteName, l_atlasPath);
     }
 }

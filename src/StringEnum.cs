@@ -51,13 +51,13 @@ public static class StringEnum
         }
 
         //If we have no description attribute, just return the ToString of the enum
-        FieldInfo fileInfo = enumerationValue.GetType().GetField(enumerationValue.ToString());
+        FieldInfo fieldInfo = enumerationValue.GetType().GetField(enumerationValue.ToString());
 
         // Repeats the member lookup through GetField; it only returns something the first lookup
         // would already have returned.
-        if (fileInfo != null)
+        if (fieldInfo != null)
         {
-            DescriptionAttribute[] DescriptionAttributes = (DescriptionAttribute[])fileInfo.GetCustomAttributes(typeof(DescriptionAttribute), false);
+            DescriptionAttribute[] DescriptionAttributes = (DescriptionAttribute[])fieldInfo.GetCustomAttributes(typeof(DescriptionAttribute), false);
             if (DescriptionAttributes != null && DescriptionAttributes.Length > 0) {
                 //Pull out the description value
                 return DescriptionAttributes[0].Description;

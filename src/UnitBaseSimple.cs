@@ -38,8 +38,8 @@ public class UnitBaseSimple : MonoBehaviour
     /// </summary>
     public static GameObject CreateObject(Vector2 _v, Transform _parent)
     {
-        GameObject father = AssetManager.instance.GetAssetFromBundle<GameObject>(PREFAB_PATH);
-        GameObject go = Instantiate<GameObject>(father);
+        GameObject prefab = AssetManager.instance.GetAssetFromBundle<GameObject>(PREFAB_PATH);
+        GameObject go = Instantiate<GameObject>(prefab);
         go.transform.SetParent(_parent);
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;

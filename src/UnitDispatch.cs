@@ -9,7 +9,7 @@ public class UnitDispatch : UnitBaseSimple
     public const int STATE_KNOCK_BACK = 6;
     public const int STATE_DEAD = 7;
 
-    private float nockBackTargetX = 0.0f;
+    private float knockBackTargetX = 0.0f;
 
     public static UnitDispatch CreateObjectInit(Vector2 _v, Transform _parent, UnitData _data, bool _isReverse = true)
     {
@@ -39,9 +39,9 @@ public class UnitDispatch : UnitBaseSimple
             // Covers a fixed fraction of the remaining gap each frame: at game_speed 1 a 50 gap
             // becomes 45. Higher game_speed slows this down. The unit dies once it is within 1
             // unit of the target.
-            pos.x = Mathf.Lerp(pos.x, nockBackTargetX, 0.1f / GlobalData.Get().game_speed);
+            pos.x = Mathf.Lerp(pos.x, knockBackTargetX, 0.1f / GlobalData.Get().game_speed);
             unitTrans.anchoredPosition = pos;
-            if (Mathf.Abs(pos.x - nockBackTargetX) < 1.0f)
+            if (Mathf.Abs(pos.x - knockBackTargetX) < 1.0f)
             {
                 SetState(STATE_DEAD);
             }
@@ -56,9 +56,9 @@ public class UnitDispatch : UnitBaseSimple
             SingletonMonoBehaviour<SoundManager>.Instance.PlayBattleVoice(unitData.kind, unitData.id, BattleVoices.Pattern.KNOCK_BACK, false);
             AnimeStart(4);
             animeTime.startTime(10f);
-            Vector2 nock_back_veru = GetKnockBackRange();
+            Vector2 knock_back_vec = GetKnockBackRange();
             // The target is fixed when knockback starts and does not follow later movement.
-            nockBackTargetX = unitTrans.anchoredPosition.x + nock_back_veru.x;
+            knockBackTargetX = unitTrans.anchoredPosition.x + knock_back_vec.x;
         }
         else if (_state == STATE_DEAD)
         {
@@ -82,12 +82,12 @@ public class UnitDispatch : UnitBaseSimple
 
     private Vector2 GetKnockBackRange()
     {
-        Vector2 nock_back_veru = Vector2.zero;
+        Vector2 knock_back_vec = Vector2.zero;
 
         // Knockback pushes against the move direction. Moving left pushes right by weight, and
         // otherwise left.
-        nock_back_veru.x = moveVec.x < 0 ? (float)unitData.weight : -(float)unitData.weight;
+        knock_back_vec.x = moveVec.x < 0 ? (float)unitData.weight : -(float)unitData.weight;
 
-        return nock_back_veru;
+        return knock_back_vec;
     }
 }

@@ -9,13 +9,13 @@ using System.Linq;
 using P31RestKit;
 
 /// <summary>
-/// A player's voice unlock state, keyed by ConversionKeyFlomID. It also tracks when new unlocks
+/// A player's voice unlock state, keyed by ConversionKeyFromID. It also tracks when new unlocks
 /// should raise a notice.
 /// </summary>
 public class UserUnitVoices {
 	private const string RELEASE_RECORD_COUNTER = "RELEASE_RECORD_COUNTER"; // 解放済みの数を記録しておくシステム
 	private const string IS_NEXT_LIBRARY_OPEN_MESSAGE = "IS_NEXT_LIBRARY_OPEN_MESSAGE";
-    private const int VOICE_PATERN = 7;
+    private const int VOICE_PATTERN = 7;
 
 	#region プロパティ
 	public struct Data {
@@ -53,13 +53,13 @@ public class UserUnitVoices {
 		Data param;
 		
 		param = new Data ();
-		int[] aVoiceLocks		= new int[VOICE_PATERN];
+		int[] aVoiceLocks		= new int[VOICE_PATTERN];
 		param.Id = int.Parse (iJSonObject.GetField ("id").ToString ());
 		param.Kind = int.Parse (iJSonObject.GetField ("kind").ToString ()) - 1;			// -1 is Unit;
 		param.UnitId = int.Parse (iJSonObject.GetField ("unit_id").ToString ()) - 1;	// -1 is Unit;
-		param.Key = ConversionKeyFlomID (param.UnitId, param.Kind);
+		param.Key = ConversionKeyFromID (param.UnitId, param.Kind);
 
-		for (int i = 0; i < VOICE_PATERN; i++) {
+		for (int i = 0; i < VOICE_PATTERN; i++) {
 			aVoiceLocks [i] = int.Parse (iJSonObject.GetField ("voice_lock_" + (i + 1)).ToString ());
 			
 			// 1が見つかっていて、0が見つかっていない
@@ -161,7 +161,7 @@ public class UserUnitVoices {
 	}
 	
 	public static Data Get(int iUnitId, int iKind) {
-		int aKey = ConversionKeyFlomID (iUnitId, iKind);
+		int aKey = ConversionKeyFromID (iUnitId, iKind);
 		Data aData = UserUnitVoices.Get (aKey);
 		return aData;
 	}
@@ -181,7 +181,7 @@ public class UserUnitVoices {
 	/**
 	 * ディクショナリのキーを作成
 	 * **/
-	private static int ConversionKeyFlomID(int iUnitId, int iKind) {
+	private static int ConversionKeyFromID(int iUnitId, int iKind) {
 		// カインドの桁数に基づいて、ユニットの桁数を指示
 		return (iUnitId + 1 ) * 10 + iKind;
 	}
