@@ -604,7 +604,6 @@ public class StagingChara : StagingBase
 
     private void ActionReverse()
     {
-        Data data = mDataList[mState];
         mUnit.Reverse();
     }
 }

@@ -166,10 +166,10 @@ public class GameEndEffect : MonoBehaviour
         float size = Random.Range(0.3f, 1.0f);
         // Pivot is set to zero so anchorX places the coin's left edge between 0 and the screen
         // width.
-        float anchorX = Random.Range(0.0f, (float)Screen.width);
+        float anchorX = Random.Range(0.0f, Screen.width);
 
 
-        GameObject obj = (GameObject)Instantiate(AssetManager.instance.GetAssetFromBundle<GameObject>("Prefabs/Battle/CoinEffect"));
+        GameObject obj = Instantiate(AssetManager.instance.GetAssetFromBundle<GameObject>("Prefabs/Battle/CoinEffect"));
 
         obj.transform.SetParent(back);
         obj.transform.localScale = Vector3.one * size;

@@ -284,9 +284,7 @@ public class MapMovieButtonManager : MonoBehaviour {
 
 	void MovieRewardCallback( System.Collections.ArrayList iVars  ) {
 		
-		int tmp = (int)iVars[0];
-		
-		AdfurikunMovieRewardUtility.ADF_MovieStatus mvStatus = (AdfurikunMovieRewardUtility.ADF_MovieStatus)tmp;
+		AdfurikunMovieRewardUtility.ADF_MovieStatus mvStatus = (AdfurikunMovieRewardUtility.ADF_MovieStatus)(int)iVars[0];
 		
 		switch(mvStatus){
 			case AdfurikunMovieRewardUtility.ADF_MovieStatus.PREPARE_SUCCESS:

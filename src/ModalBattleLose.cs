@@ -177,8 +177,7 @@ public class ModalBattleLose : ModalBase
 		{
 			if (GlobalData.Get().sortie_unit_id[i] >= 0)
 			{
-				string text = sortieUnit;
-				sortieUnit = text + "{\"unit_id\":\"" + (GlobalData.Get().sortie_unit_id[i] + 1) + "\",\"kind\":\"" + (GlobalData.Get().sortie_unit_kind[i] + 1) + "\"},";
+				sortieUnit += "{\"unit_id\":\"" + (GlobalData.Get().sortie_unit_id[i] + 1) + "\",\"kind\":\"" + (GlobalData.Get().sortie_unit_kind[i] + 1) + "\"},";
 			}
 		}
 		// Drops the trailing comma. If no slot qualifies it removes the opening bracket instead,
@@ -302,7 +301,6 @@ public class ModalBattleLose : ModalBase
 			}
 			else
 			{
-				StageData.Data data2 = StageData.Get(GlobalData.Get().stageId, GlobalData.Get().chapterId);
 				SingletonMonoBehaviour<SoundManager>.Instance.playBgm(14, 0f);
 			}
 			MovieContinueConnect();
@@ -326,9 +324,8 @@ public class ModalBattleLose : ModalBase
 	/// </summary>
 	private void MovieRewardCallback(ArrayList vars)
 	{
-		int status = (int)vars[0];
-		AdfurikunMovieRewardUtility.ADF_MovieStatus aDF_MovieStatus = (AdfurikunMovieRewardUtility.ADF_MovieStatus)status;
-		switch (aDF_MovieStatus)
+		AdfurikunMovieRewardUtility.ADF_MovieStatus status = (AdfurikunMovieRewardUtility.ADF_MovieStatus)(int)vars[0];
+		switch (status)
 		{
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.PrepareSuccess:
 			Debug.Log("PrepareSuccess");
@@ -349,12 +346,11 @@ public class ModalBattleLose : ModalBase
 			haveStoreCoin.gameObject.SetActive(false);
 			if (GlobalData.Get().eventId > 0)
 			{
-				StageData.Data data2 = EventStageData.Get(GlobalData.Get().stageId, GlobalData.Get().chapterId);
-				SingletonMonoBehaviour<SoundManager>.Instance.playBgm(data2.bgm_id, 0f);
+				StageData.Data data = EventStageData.Get(GlobalData.Get().stageId, GlobalData.Get().chapterId);
+				SingletonMonoBehaviour<SoundManager>.Instance.playBgm(data.bgm_id, 0f);
 			}
 			else
 			{
-				StageData.Data data3 = StageData.Get(GlobalData.Get().stageId, GlobalData.Get().chapterId);
 				SingletonMonoBehaviour<SoundManager>.Instance.playBgm(14, 0f);
 			}
 			MovieContinueConnect();

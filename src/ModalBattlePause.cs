@@ -81,8 +81,7 @@ public class ModalBattlePause : ModalBase
 		{
 			if (GlobalData.Get().sortie_unit_id[i] >= 0)
 			{
-				string text2 = sortieUnit;
-				sortieUnit = text2 + "{\"unit_id\":\"" + (GlobalData.Get().sortie_unit_id[i] + 1) + "\",\"kind\":\"" + (GlobalData.Get().sortie_unit_kind[i] + 1) + "\"},";
+				sortieUnit += "{\"unit_id\":\"" + (GlobalData.Get().sortie_unit_id[i] + 1) + "\",\"kind\":\"" + (GlobalData.Get().sortie_unit_kind[i] + 1) + "\"},";
 			}
 		}
 		sortieUnit = sortieUnit.Remove(sortieUnit.Length - 1) + "]";

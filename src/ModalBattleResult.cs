@@ -593,7 +593,6 @@ public class ModalBattleResult : ModalBase
 			SoundManager.Instance.playBgm( stage_data.bgm_id );
 		}else {
 			//通常モードの時はメニューBGMから変更する
-			StageData.Data stage_data = StageData.Get(GlobalData.Get().stageId, GlobalData.Get().chapterId);
 			// In normal mode, music 14 is played rather than the stage's own music.
 			SoundManager.Instance.playBgm( 14 );				
 		}
@@ -637,8 +636,7 @@ public class ModalBattleResult : ModalBase
 		// Example of ArrayList values for ADF_MovieStatus
 		// iVars[0]:AdfurikunMovieRewardUtility.ADF_MovieStatus
 		
-		int status = (int)iVars[0];
-		AdfurikunMovieRewardUtility.ADF_MovieStatus state = (AdfurikunMovieRewardUtility.ADF_MovieStatus)status;
+		AdfurikunMovieRewardUtility.ADF_MovieStatus state = (AdfurikunMovieRewardUtility.ADF_MovieStatus)(int)iVars[0];
 		switch(state) {
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.PREPARE_SUCCESS:
 			Debug.Log("PrepareSuccess");
@@ -655,7 +653,6 @@ public class ModalBattleResult : ModalBase
 				SoundManager.Instance.playBgm( stage_data.bgm_id );
 			}else {
 				//通常モードの時はメニューBGMから変更する
-				StageData.Data stage_data = StageData.Get(GlobalData.Get().stageId, GlobalData.Get().chapterId);
 				SoundManager.Instance.playBgm( 14 );				
 			}
 			break;
@@ -752,7 +749,7 @@ public class ModalBattleResult : ModalBase
 	
 	private void ItemEffectCreate(AcquisitionEffect.ImageType sprite_type,int unit_have_ability_count) {
 		GameObject effect = AssetManager.instance.GetAssetFromBundle<GameObject>("Prefabs/Battle/AcquisitionEffect");
-		GameObject instance = (GameObject)Instantiate(effect);
+		GameObject instance = Instantiate(effect);
 		// The effect is parented under AcquisitionAddedParent and reset to zero position and unit
 		// scale so it sits at that anchor.
 		instance.transform.SetParent(AcquisitionAddedParent.transform);

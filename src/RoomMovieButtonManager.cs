@@ -306,8 +306,7 @@ public class RoomMovieButtonManager : MonoBehaviour
     void MovieRewardCallback(ArrayList iVars)
 	{
 		// The first element carries the status code as an int.
-		int type = (int)iVars[0];
-        switch ((AdfurikunMovieRewardUtility.ADF_MovieStatus)type)
+        switch ((AdfurikunMovieRewardUtility.ADF_MovieStatus)(int)iVars[0])
         {
             case AdfurikunMovieRewardUtility.ADF_MovieStatus.PREPARE_SUCCESS:
                 Debug.Log("PrepareSuccess");

@@ -288,7 +288,7 @@ public class UnitBaseData : IMasterData {
         
 		// Each field's value is converted from its JSON text. GetField ToString leaves quotes
 		// around string values, which is why Replace strips them for text fields.
-		unit.id 					= unit.id = int.Parse(j.GetField("id").ToString());
+		unit.id 					= int.Parse(j.GetField("id").ToString());
 		// Stored one less than the JSON value, so JSON unit_id 1 becomes key 0.
 		unit.unit_id 				= int.Parse(j.GetField("unit_id").ToString()) - 1;
         unit.group_id               = int.Parse(j.GetField("group_id").ToString());
