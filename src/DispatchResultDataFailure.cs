@@ -67,7 +67,7 @@ public class DispatchResultDataFailure
         List<StagingBase> list = new List<StagingBase>();
 
         //それぞれの初期化
-        home.Init(1);
+        home.Init(DispatchResultSceneManager.HOME_SCALE);
 
         RectTransform rect = home.transform as RectTransform;
         sun.Init(new Vector2(388, 452));
@@ -84,20 +84,20 @@ public class DispatchResultDataFailure
             // The walk speed and weight are overwritten on whatever GetUnitData returns, so every
             // variant sets them before creating the unit.
             UnitData data = GlobalData.Get().GetUnitData(i, 0);
-            data.walk_speed.Set(100, true);
-            data.weight.Set(50, true);
+            data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED, true);
+            data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK, true);
             // Each unit is parented to a randomly chosen layer.
             UnitDispatch unit = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0, unitParents.Length)], data, true);
-            unit.SetScaleRate(0.5f);
+            unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
             mUnitList.Add(unit);
         }
         {
             UnitData data = GlobalData.Get().GetUnitData(6, 2);
-            data.walk_speed.Set(100, true);
-            data.weight.Set(50, true);
+            data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED, true);
+            data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK, true);
             // Starts at x = 0 on the first parent, opposite the returning units.
             UnitDispatch unit = UnitDispatch.CreateObjectInit(new Vector2(0, pos.y), unitParents[0], data, true);
-            unit.SetScaleRate(0.5f);
+            unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
             mUnitList.Add(unit);
         }
 
@@ -158,7 +158,7 @@ public class DispatchResultDataFailure
         List<StagingBase> list = new List<StagingBase>();
 
         //それぞれの初期化
-        home.Init(1);
+        home.Init(DispatchResultSceneManager.HOME_SCALE);
 
         RectTransform rect = home.transform as RectTransform;
         sun.Init(new Vector2(388, 452));
@@ -175,20 +175,20 @@ public class DispatchResultDataFailure
             UnitData data;
             if (i < 6)
             { data = GlobalData.Get().GetUnitData(i, 0); } else { data = GlobalData.Get().GetUnitData(130, 1); data.attack_speed.Set(999999f, true); data.attack_anime_speed = 999999; }
-            data.walk_speed.Set(100f, true);
-            data.weight.Set(50f, true);
+            data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED, true);
+            data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK, true);
             UnitDispatch unit = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0, unitParents.Length)], data, true);
-            unit.SetScaleRate(0.5f);
+            unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
             mUnitList.Add(unit);
         }
         {
             UnitData data = GlobalData.Get().GetUnitData(6, 2);
-            data.walk_speed.Set(100f, true);
-            data.weight.Set(50f, true);
+            data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED, true);
+            data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK, true);
             // Added last, at index 7, and created with false unlike the others. It is shown only
             // from 7 s to 10 s.
             UnitDispatch unit = UnitDispatch.CreateObjectInit(pos, unitParents[0], data, false);
-            unit.SetScaleRate(0.5f);
+            unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
             mUnitList.Add(unit);
         }
 
@@ -249,7 +249,7 @@ public class DispatchResultDataFailure
         List<StagingBase> list = new List<StagingBase>();
 
         //それぞれの初期化
-        home.Init(1);
+        home.Init(DispatchResultSceneManager.HOME_SCALE);
 
         RectTransform rect = home.transform as RectTransform;
         sun.Init(new Vector2(388, 452));
@@ -263,36 +263,36 @@ public class DispatchResultDataFailure
         for (int i = 0; i < charaNum; i++)
         {
             UnitData data = GlobalData.Get().GetUnitData(i, 0);
-            data.walk_speed.Set(100f, true);
-            data.weight.Set(50f, true);
+            data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED, true);
+            data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK, true);
             UnitDispatch unit = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0, unitParents.Length)], data, true);
-            unit.SetScaleRate(0.5f);
+            unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
             mUnitList.Add(unit);
         }
         {
             // Indices 6, 7 and 8 hold three type 2 units, all starting at x = 0. The timelines
             // below address them by those fixed indices.
             UnitData data = GlobalData.Get().GetUnitData(7, 2);
-            data.walk_speed.Set(100f, true);
-            data.weight.Set(50f, true);
+            data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED, true);
+            data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK, true);
             UnitDispatch unit = UnitDispatch.CreateObjectInit(new Vector2(0, pos.y), unitParents[0], data, true);
-            unit.SetScaleRate(0.5f);
+            unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
             mUnitList.Add(unit);
         }
         {
             UnitData data = GlobalData.Get().GetUnitData(9, 2);
-            data.walk_speed.Set(100f, true);
-            data.weight.Set(50f, true);
+            data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED, true);
+            data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK, true);
             UnitDispatch unit = UnitDispatch.CreateObjectInit(new Vector2(0, pos.y), unitParents[0], data, true);
-            unit.SetScaleRate(0.5f);
+            unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
             mUnitList.Add(unit);
         }
         {
             UnitData data = GlobalData.Get().GetUnitData(1, 2);
-            data.walk_speed.Set(100f, true);
-            data.weight.Set(50f, true);
+            data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED, true);
+            data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK, true);
             UnitDispatch unit = UnitDispatch.CreateObjectInit(new Vector2(0, pos.y), unitParents[0], data, true);
-            unit.SetScaleRate(0.5f);
+            unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
             mUnitList.Add(unit);
         }
 
@@ -379,7 +379,7 @@ public class DispatchResultDataFailure
 
        
         //それぞれの初期化
-        home.Init(1);
+        home.Init(DispatchResultSceneManager.HOME_SCALE);
 
         RectTransform rect = home.transform as RectTransform;
         sun.Init(new Vector2(388, 452));
@@ -392,10 +392,10 @@ public class DispatchResultDataFailure
         for (int i = 0; i < charaNum; i++)
         {
             UnitData data = GlobalData.Get().GetUnitData(i, 0);
-            data.walk_speed.Set(100f, true);
-            data.weight.Set(50f, true);
+            data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED, true);
+            data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK, true);
             UnitDispatch unit = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0, unitParents.Length)], data, true);
-            unit.SetScaleRate(0.5f);
+            unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
             mUnitList.Add(unit);
         }
 
@@ -446,7 +446,7 @@ public class DispatchResultDataFailure
         List<StagingBase> list = new List<StagingBase>();
 
         //それぞれの初期化
-        home.Init(1);
+        home.Init(DispatchResultSceneManager.HOME_SCALE);
 
         RectTransform rect = home.transform as RectTransform;
         sun.Init(new Vector2(388, 452));
@@ -459,7 +459,7 @@ public class DispatchResultDataFailure
         for (int i = 0; i < charaNum; i++)
         {
             UnitData data = GlobalData.Get().GetUnitData(i, 0);
-            data.walk_speed.Set(100f, true);
+            data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED, true);
             if (i == 0)
             {
                 data.weight.Set(70f, true);
@@ -470,7 +470,7 @@ public class DispatchResultDataFailure
                 data.weight.Set(50f * (i * 2), true);
             }
             UnitDispatch unit = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0, unitParents.Length)], data, true);
-            unit.SetScaleRate(0.5f);
+            unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
             mUnitList.Add(unit);
         }
 

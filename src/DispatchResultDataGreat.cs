@@ -21,7 +21,7 @@ public class DispatchResultDataGreat
         List<StagingBase> list = new List<StagingBase>();
 
         //それぞれの初期化
-        home.Init(1);
+        home.Init(DispatchResultSceneManager.HOME_SCALE);
 
         RectTransform rect = home.transform as RectTransform;
         sun.Init(new Vector2(388, 452));
@@ -36,10 +36,10 @@ public class DispatchResultDataGreat
             UnitData data;
             // Index 6 is unit 130 of type 1, so this scene hides seven units.
             if (i < 6) { data = GlobalData.Get().GetUnitData(i, 0); } else { data = GlobalData.Get().GetUnitData(130, 1); }
-            data.walk_speed.Set(100f, true);
-            data.weight.Set(50f, true);
+            data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED, true);
+            data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK, true);
             UnitDispatch unit = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0, unitParents.Length)], data, true);
-            unit.SetScaleRate(0.5f);
+            unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
             mUnitList.Add(unit);
         }
 

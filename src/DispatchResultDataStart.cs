@@ -21,7 +21,7 @@ public class DispatchResultDataStart
         List<StagingBase> list = new List<StagingBase>();
 
         //それぞれの初期化
-        home.Init(1);
+        home.Init(DispatchResultSceneManager.HOME_SCALE);
 
         RectTransform rect = home.transform as RectTransform;
         // The sun is placed differently here than in the result scenes.
@@ -36,10 +36,10 @@ public class DispatchResultDataStart
         for (int i = 0; i < charaNum; i++)
         {
             UnitData data = GlobalData.Get().GetUnitData(i, 0);
-            data.walk_speed.Set(100f, true);
-            data.weight.Set(50f, true);
+            data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED, true);
+            data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK, true);
             UnitDispatch unit = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0, unitParents.Length)], data, false);
-            unit.SetScaleRate(0.5f);
+            unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
             mUnitList.Add(unit);
         }
 

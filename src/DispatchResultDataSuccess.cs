@@ -49,7 +49,7 @@ public class DispatchResultDataSuccess
 	private List<StagingBase> GetList1(HomeDispatch home, Transform[] unitParents, SunDispatch sun)
 	{
 		List<StagingBase> list = new List<StagingBase>();
-		home.Init(1f);
+		home.Init(DispatchResultSceneManager.HOME_SCALE);
 		RectTransform homeTrans = home.transform as RectTransform;
 		sun.Init(new Vector2(388f, 452f));
 
@@ -63,11 +63,11 @@ public class DispatchResultDataSuccess
 			// Walk speed and weight are overwritten on the returned data before the unit is
 			// created.
 			UnitData data = GlobalData.Get().GetUnitData(i, 0);
-			data.walk_speed.Set(100f);
-			data.weight.Set(50f);
+			data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED);
+			data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK);
 			// Each unit gets a random parent, so unitParents must hold at least one entry.
 			UnitDispatch unit = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0,unitParents.Length)], data);
-			unit.SetScaleRate(0.5f);
+			unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
 			mUnitList.Add(unit);
 		}
 
@@ -113,7 +113,7 @@ public class DispatchResultDataSuccess
 	private List<StagingBase> GetList2(HomeDispatch home, Transform[] unitParents, SunDispatch sun)
 	{
 		List<StagingBase> list = new List<StagingBase>();
-		home.Init(1f);
+		home.Init(DispatchResultSceneManager.HOME_SCALE);
 		RectTransform homeTrans = home.transform as RectTransform;
 		sun.Init(new Vector2(388f, 452f));
 
@@ -124,19 +124,19 @@ public class DispatchResultDataSuccess
 		for(int i=0; i<num; i++)
 		{
 			UnitData data = GlobalData.Get().GetUnitData(i, 0);
-			data.walk_speed.Set(100f);
-			data.weight.Set(50f);
+			data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED);
+			data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK);
 			UnitDispatch unit = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0,unitParents.Length)], data);
-			unit.SetScaleRate(0.5f);
+			unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
 			mUnitList.Add(unit);
 		}
 		// The enemy is added after the six party units, so it sits at index 6, starts at x 0
 		// instead of 1150, and always uses the first parent.
 		UnitData dataEnemy = GlobalData.Get().GetUnitData(6, 2);
-		dataEnemy.walk_speed.Set(100f);
-		dataEnemy.weight.Set(50f);
+		dataEnemy.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED);
+		dataEnemy.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK);
 		UnitDispatch enemy = UnitDispatch.CreateObjectInit(new Vector2(0f, pos.y), unitParents[0], dataEnemy);
-		enemy.SetScaleRate(0.5f);
+		enemy.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
 		mUnitList.Add(enemy);
 
 		//家
@@ -186,7 +186,7 @@ public class DispatchResultDataSuccess
 	private List<StagingBase> GetList3(HomeDispatch home, Transform[] unitParents, SunDispatch sun)
 	{
 		List<StagingBase> list = new List<StagingBase>();
-		home.Init(1f);
+		home.Init(DispatchResultSceneManager.HOME_SCALE);
 		RectTransform homeTrans = home.transform as RectTransform;
 		sun.Init(new Vector2(388f, 452f));
 
@@ -198,10 +198,10 @@ public class DispatchResultDataSuccess
 		{
 			// In this scene the first walker is GetUnitData(6, 1) instead of GetUnitData(0, 0).
 			UnitData data = (i == 0 ? GlobalData.Get().GetUnitData(6, 1) : GlobalData.Get().GetUnitData(i, 0));
-			data.walk_speed.Set(100f);
-			data.weight.Set(50f);
+			data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED);
+			data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK);
 			UnitDispatch unit = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0,unitParents.Length)], data);
-			unit.SetScaleRate(0.5f);
+			unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
 			mUnitList.Add(unit);
 		}
 
@@ -242,7 +242,7 @@ public class DispatchResultDataSuccess
 	private List<StagingBase> GetList4(HomeDispatch home, Transform[] unitParents, SunDispatch sun)
 	{
 		List<StagingBase> list = new List<StagingBase>();
-		home.Init(1f);
+		home.Init(DispatchResultSceneManager.HOME_SCALE);
 		RectTransform homeTrans = home.transform as RectTransform;
 		sun.Init(new Vector2(388f, 452f));
 
@@ -254,10 +254,10 @@ public class DispatchResultDataSuccess
 		for(int i=0; i<num; i++)
 		{
 			UnitData data = (i < 6 ? GlobalData.Get().GetUnitData(i, 0) : GlobalData.Get().GetUnitData(7, 1));
-			data.walk_speed.Set(100f);
-			data.weight.Set(50f);
+			data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED);
+			data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK);
 			UnitDispatch unit = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0,unitParents.Length)], data);
-			unit.SetScaleRate(0.5f);
+			unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
 			mUnitList.Add(unit);
 		}
 
@@ -300,7 +300,7 @@ public class DispatchResultDataSuccess
 	private List<StagingBase> GetList5(HomeDispatch home, Transform[] unitParents, SunDispatch sun)
 	{
 		List<StagingBase> list = new List<StagingBase>();
-		home.Init(1f);
+		home.Init(DispatchResultSceneManager.HOME_SCALE);
 		RectTransform homeTrans = home.transform as RectTransform;
 		sun.Init(new Vector2(388f, 452f));
 
@@ -311,22 +311,22 @@ public class DispatchResultDataSuccess
 		for(int i=0; i<num; i++)
 		{
 			UnitData data = GlobalData.Get().GetUnitData(i, 0);
-			data.walk_speed.Set(100f);
-			data.weight.Set(50f);
+			data.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED);
+			data.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK);
 			UnitDispatch unit = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0,unitParents.Length)], data);
-			unit.SetScaleRate(0.5f);
+			unit.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
 			mUnitList.Add(unit);
 		}
 		// The three extra units sit at indices 6, 7 and 8 in this add order; the staging below
 		// depends on it.
-		UnitData data7 = GlobalData.Get().GetUnitData(7, 2); data7.walk_speed.Set(100f); data7.weight.Set(50f);
-		UnitDispatch unit7 = UnitDispatch.CreateObjectInit(new Vector2(0f, pos.y), unitParents[0], data7); unit7.SetScaleRate(0.5f);
+		UnitData data7 = GlobalData.Get().GetUnitData(7, 2); data7.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED); data7.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK);
+		UnitDispatch unit7 = UnitDispatch.CreateObjectInit(new Vector2(0f, pos.y), unitParents[0], data7); unit7.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
 		mUnitList.Add(unit7);
-		UnitData data9 = GlobalData.Get().GetUnitData(9, 2); data9.walk_speed.Set(100f); data9.weight.Set(50f);
-		UnitDispatch unit9 = UnitDispatch.CreateObjectInit(new Vector2(0f, pos.y), unitParents[0], data9); unit9.SetScaleRate(0.5f);
+		UnitData data9 = GlobalData.Get().GetUnitData(9, 2); data9.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED); data9.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK);
+		UnitDispatch unit9 = UnitDispatch.CreateObjectInit(new Vector2(0f, pos.y), unitParents[0], data9); unit9.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
 		mUnitList.Add(unit9);
-		UnitData data1 = GlobalData.Get().GetUnitData(1, 2); data1.walk_speed.Set(100f); data1.weight.Set(50f);
-		UnitDispatch unit1 = UnitDispatch.CreateObjectInit(new Vector2(0f, pos.y), unitParents[0], data1); unit1.SetScaleRate(0.5f);
+		UnitData data1 = GlobalData.Get().GetUnitData(1, 2); data1.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED); data1.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK);
+		UnitDispatch unit1 = UnitDispatch.CreateObjectInit(new Vector2(0f, pos.y), unitParents[0], data1); unit1.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
 		mUnitList.Add(unit1);
 
 		//家

@@ -22,7 +22,7 @@ public class DispatchResultDataWorst
 	private List<StagingBase> GetList1(HomeDispatch home, Transform[] unitParents, SunDispatch sun)
 	{
 		List<StagingBase> list = new List<StagingBase>();
-		home.Init(1f);
+		home.Init(DispatchResultSceneManager.HOME_SCALE);
 		RectTransform homeTrans = home.transform as RectTransform;
 		sun.Init(new Vector2(388f, 452f));
 
@@ -31,10 +31,10 @@ public class DispatchResultDataWorst
 		pos.x = 1150f;
 		// A single unit is created, so mUnitList[0] below is that unit.
 		UnitData dataEnemy = GlobalData.Get().GetUnitData(235, 1);
-		dataEnemy.walk_speed.Set(100f);
-		dataEnemy.weight.Set(50f);
+		dataEnemy.walk_speed.Set(DispatchResultSceneManager.CHARA_SPEED);
+		dataEnemy.weight.Set(DispatchResultSceneManager.CHARA_KNOCKBACK);
 		UnitDispatch enemy = UnitDispatch.CreateObjectInit(pos, unitParents[UnityEngine.Random.Range(0,unitParents.Length)], dataEnemy);
-		enemy.SetScaleRate(0.5f);
+		enemy.SetScaleRate(DispatchResultSceneManager.CHARA_SCALE);
 		mUnitList.Add(enemy);
 
 		//家
