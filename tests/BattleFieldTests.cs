@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 6: the battle field's deploy buttons, progress alert, hit, defeat and end-of-battle effects.</summary>
+/// <summary>The battle field's deploy buttons, progress alert, hit, defeat and end-of-battle effects.</summary>
 public class BattleFieldTests : GameTest
 {
 	private const string CELL = "Canvas/SortieCells/SortieCell";

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using Result = DispatchResultData.Result;
 
-/// <summary>The dispatch result scene (issue 7): the host's DispatchResult scene as the map leaves it.</summary>
+/// <summary>The dispatch result scene: the host's DispatchResult scene as the map leaves it.</summary>
 public class DispatchResultTests : GameTest
 {
 	private float mTime;

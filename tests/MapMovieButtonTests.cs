@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The map's diamond button (issue 8): MapMovieButtonManager.Create as the Map scene calls it.</summary>
+/// <summary>The map's diamond button: MapMovieButtonManager.Create as the Map scene calls it.</summary>
 public class MapMovieButtonTests : GameTest
 {
 	private GameObject Button { get { return GameObject.Find("Canvas/MovieButton"); } }

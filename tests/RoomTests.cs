@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The room (issue 9): the host's Room scene, driven the way its buttons and the oden drag do.</summary>
+/// <summary>The room: the host's Room scene, driven the way its buttons and the oden drag do.</summary>
 public class RoomTests : GameTest
 {
 	private static readonly Vector2 ODEN_HOME = new Vector2(1018f, 90f);
