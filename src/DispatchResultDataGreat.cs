@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Builds the success result scene. It has a single variant, so GetList always returns GetList1.
+/// Builds the great success result scene. It has a single variant, so GetList always returns GetList1.
 /// </summary>
 public class DispatchResultDataGreat
 {

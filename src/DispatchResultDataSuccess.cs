@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// ディスパッチ結果（大成功）データ
+/// ディスパッチ結果（成功）データ
 /// </summary>
 public class DispatchResultDataSuccess
 {

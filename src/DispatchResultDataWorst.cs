@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// ディスパッチ結果（失敗）データ
+/// ディスパッチ結果（大失敗）データ
 /// </summary>
 public class DispatchResultDataWorst
 {
@@ -10,11 +10,11 @@ public class DispatchResultDataWorst
 
 
 	/// <summary>
-	/// 失敗パターンリスト取得
+	/// 大失敗パターンリスト取得
 	/// </summary>
 	public List<StagingBase> GetList(HomeDispatch home, Transform[] unitParents, SunDispatch sun)
 	{
-		// Failure has a single scene, so there is no weighted pick.
+		// The worst result has a single scene, so there is no weighted pick.
 		return GetList1(home, unitParents, sun);
 	}
 
@@ -55,7 +55,7 @@ public class DispatchResultDataWorst
 
 		//終わり
 		StagingEnd end = new StagingEnd();
-		// The failure scene ends at 12 seconds, earlier than the success scenes.
+		// The worst result scene ends at 12 seconds, earlier than the success scenes.
 		end.SetData(12);
 		list.Add(end);
 
