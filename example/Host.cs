@@ -72,7 +72,7 @@ public static class Host
 	/// <summary>Instantiates the prefab at path the way the game's loads do, under parent if given.</summary>
 	private static string Spawn(string path, string parent)
 	{
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate(AssetManager.instance.GetAssetFromBundle<GameObject>(path));
+		GameObject go = UnityEngine.Object.Instantiate(AssetManager.instance.GetAssetFromBundle<GameObject>(path));
 		if (parent != null) go.transform.SetParent(FindObject(parent).transform);
 		return "spawned " + PathOf(go);
 	}
