@@ -27,29 +27,29 @@ public class GameEndEffect : MonoBehaviour
     public float EffectStart()
     {
         Init();
-        string text = string.Empty;
+        string resultName = string.Empty;
         float delay = 0f;
         if (GlobalData.Get().game_result_flag == 1)
         {
             loseBack.SetActive(false);
-            text = "win";
+            resultName = "win";
             flash.gameObject.SetActive(true);
         }
         else
         {
-            text = "lose";
+            resultName = "lose";
             loseBack.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 370f);
             loseBack.SetActive(true);
             MyTween.Add(loseBack, 1f).Move2D(Vector2.zero);
             delay = 1f;
         }
-        word1.GetComponent<Image>().sprite = SpriteManager.GetSprite(SpriteManager.Atlas.BattleEffect, text + "_text_01");
-        word2.GetComponent<Image>().sprite = SpriteManager.GetSprite(SpriteManager.Atlas.BattleEffect, text + "_text_02");
+        word1.GetComponent<Image>().sprite = SpriteManager.GetSprite(SpriteManager.Atlas.BattleEffect, resultName + "_text_01");
+        word2.GetComponent<Image>().sprite = SpriteManager.GetSprite(SpriteManager.Atlas.BattleEffect, resultName + "_text_02");
 
         if (word3 != null)
-			word3.GetComponent<Image>().sprite = SpriteManager.GetSprite(SpriteManager.Atlas.BattleEffect, text + "_text_03");
+			word3.GetComponent<Image>().sprite = SpriteManager.GetSprite(SpriteManager.Atlas.BattleEffect, resultName + "_text_03");
         if (word4 != null)
-			word4.GetComponent<Image>().sprite = SpriteManager.GetSprite(SpriteManager.Atlas.BattleEffect, text + "_text_04");
+			word4.GetComponent<Image>().sprite = SpriteManager.GetSprite(SpriteManager.Atlas.BattleEffect, resultName + "_text_04");
 
         Invoke("Word1Animation", delay);
 		return ( delay + 0.5f );
